@@ -11,8 +11,6 @@ namespace mduel
 {
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
-        GameObject splash01;
-
         public void StartScreen()
         {
             splash01.active = true;

@@ -150,9 +150,9 @@ namespace mduel
             Texture2D logo02 = Content.Load<Texture2D>("logo02_INV");
             Texture2D title = Content.Load<Texture2D>("title");
             Texture2D menuSelector = Content.Load<Texture2D>("Menumarsh2");
-            Texture2D platform01 = Content.Load<Texture2D>("Platform01");
-            Texture2D platform02 = Content.Load<Texture2D>("Platform02");
-            Texture2D platform03 = Content.Load<Texture2D>("Platform03");
+            Texture2D platform01 = Content.Load<Texture2D>("platform01");
+            Texture2D platform02 = Content.Load<Texture2D>("platform02");
+            Texture2D platform03 = Content.Load<Texture2D>("platform03");
             Texture2D rope = Content.Load<Texture2D>("rope");
             Texture2D ropeTop = Content.Load<Texture2D>("ropeTop");
             Texture2D recTex = Content.Load<Texture2D>("rec");

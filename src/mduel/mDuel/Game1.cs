@@ -84,8 +84,10 @@ namespace mduel
         GameObject controllerScreen;
 
         //arrays
+        int numbplats = 70;
+        int numbBotPlats = 22;
+        int numbRopes = 6;
         GameObject[] platArray = new GameObject[70];
-        platform[] platAnimArray = new platform[70];
         GameObject[] platColArray = new GameObject[70];
         GameObject[] bottomPlatArray = new GameObject[22];
         GameObject[] bottomPlatColArray = new GameObject[22];

@@ -565,7 +565,7 @@ namespace mduel
                         this.networkSession.Dispose();
                         this.networkSession = null;
                         this.backgroundMusic("stop");
-                        this.backgroundMusic("MainOn");
+                        this.backgroundMusic("MenuOn");
                         this.resetContent();
                     }
                     else if (packetType == 10)

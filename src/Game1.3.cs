@@ -382,6 +382,7 @@ namespace mduel
                     this.p1Col++;
                     if (this.p1Col == this.p2Col) { this.p1Col++; }
                     if (this.p1Col > this.pColors.Length - 1) { this.p1Col = 0; }
+                    if (this.p1Col == this.p2Col) { this.p1Col++; }
                     this.player1.setColor(this.pColors[this.p1Col]);
                     this.fp1.setColor(this.pColors[p1Col]);
                 }
@@ -390,6 +391,7 @@ namespace mduel
                     this.p2Col++;
                     if (this.p2Col == this.p1Col) { this.p2Col++; }
                     if (this.p2Col > this.pColors.Length - 1) { this.p2Col = 0; }
+                    if (this.p2Col == this.p1Col) { this.p2Col++; }
                     this.player2.setColor(this.pColors[this.p2Col]);
                     this.fp2.setColor(this.pColors[p2Col]);
                 }

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Net;
 using mduel;
 using Xunit;
 
@@ -105,6 +107,388 @@ namespace MduelTests
                     Assert.NotSame(options, run.Top);
                     run.Tap(Buttons.B);
                     Assert.Same(options, run.Top);
+                }
+            });
+        }
+
+        [Fact]
+        public void BubbleListShowsTheBubblesInfo()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartToMainMenu();
+                run.Choose("Help & Options");
+                run.Choose("Bubble List");
+                run.Choose("Grenade");
+                run.Frames(2);
+                Assert.Same(run.Message(14), run.ShownMessage);
+                Assert.Equal("Grenade", run.ShownMessage.Title);
+                run.Tap(Buttons.B);
+                Assert.Null(run.ShownMessage);
+                Assert.Equal("Bubble List", run.Top.Title);
+            });
+        }
+
+        [Fact]
+        public void SettingsChangeVolumesInStepsWithinBounds()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartToMainMenu();
+                run.Choose("Help & Options");
+                run.Choose("Settings");
+                run.Tap(Buttons.DPadRight);
+                Assert.Equal(0.35, run.Get<double>("soundVol"), 6);
+                run.Tap(Buttons.DPadLeft);
+                Assert.Equal(0.30, run.Get<double>("soundVol"), 6);
+                for (int i = 0; i < 10; i++)
+                {
+                    run.Tap(Buttons.DPadLeft);
+                }
+                Assert.Equal(0.0, run.Get<double>("soundVol"), 6);
+
+                run.Tap(Buttons.DPadDown);
+                for (int i = 0; i < 20; i++)
+                {
+                    run.Tap(Buttons.DPadRight);
+                }
+                Assert.Equal(1.0, run.Get<double>("musicVol"), 6);
+                Assert.Equal(0.0, run.Get<double>("soundVol"), 6);
+            });
+        }
+
+        [Fact]
+        public void PlayerOptionsAreTrialLockedAndChangeModelsAndColours()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartToMainMenu();
+                run.Choose("Help & Options");
+                run.Choose("Player Options");
+                run.Frames(2);
+                Assert.Equal("Trial Mode", run.ShownMessage.Title);
+                Assert.Equal("Help & Options", run.Top.Title);
+            });
+            GameRun.PlayPaid(run =>
+            {
+                run.StartToMainMenu();
+                run.Choose("Help & Options");
+                run.Choose("Player Options");
+                Assert.Equal("Player Options", run.Top.Title);
+                run.Choose("Player 1");
+                Assert.Equal(3, run.Get<int>("p1Mod"));
+                Assert.Equal(3, run.Get<player>("fp1").modelNum);
+                run.Tap(Buttons.A);
+                Assert.Equal(1, run.Get<int>("p1Mod"));
+
+                run.Choose("Player 2 Color");
+                for (int i = 0; i < 8; i++)
+                {
+                    Assert.NotEqual(run.Get<int>("p1Col"), run.Get<int>("p2Col"));
+                    run.Tap(Buttons.A);
+                }
+                run.Tap(Buttons.DPadUp);
+                for (int i = 0; i < 8; i++)
+                {
+                    run.Tap(Buttons.A);
+                    Assert.NotEqual(run.Get<int>("p1Col"), run.Get<int>("p2Col"));
+                }
+            });
+        }
+
+        // New Game, Local Game, pad 2 joins, Play!: the VS screen, then the match.
+        static void StartLocalMatch(GameRun run, bool secondPad = true)
+        {
+            run.StartToMainMenu();
+            run.Choose("New Game");
+            run.Choose("Local Game");
+            if (secondPad)
+            {
+                run.Tap(run.Pad2, Buttons.A);
+                Assert.True(run.Get<bool>("secondaryFound"));
+            }
+            run.Choose("Play!");
+        }
+
+        [Fact]
+        public void LocalMatchIsWonByThreeRounds()
+        {
+            GameRun.Play(run =>
+            {
+                StartLocalMatch(run);
+                timedScreen[] screens = run.Get<timedScreen[]>("allTimedScreens");
+                Assert.True(screens[0].active);
+                Assert.Equal("Guest 1 VS Guest 2", screens[0].text);
+                for (int round = 1; round <= 3; round++)
+                {
+                    run.Until(() => run.Get<bool>("gameOn"), "round " + round);
+                    run.Pad1.Press(Buttons.DPadLeft);
+                    run.Until(() => run.Get<int>("plyr2Score") == round, "player 1 falls into the marshmallow");
+                    run.Pad1.Release(Buttons.DPadLeft);
+                    if (round < 3)
+                    {
+                        run.Until(() => screens[1].active, "the score screen");
+                        Assert.Equal("Guest 1:0  Guest 2:" + round, screens[1].text);
+                    }
+                }
+                run.Until(() => screens[2].active, "the winner screen");
+                Assert.Equal("Guest 2 is the Winner!", screens[2].text);
+                run.Until(() => !run.Get<bool>("timedMenu"), "the end of the match");
+                run.Frames(2);
+                Assert.False(run.Get<bool>("gameOn"));
+                Assert.Equal(0, run.Get<int>("plyr2Score"));
+                Assert.Equal("Local Game", run.Top.Title);
+            });
+        }
+
+        [Fact]
+        public void PauseResumesAndQuits()
+        {
+            GameRun.Play(run =>
+            {
+                StartLocalMatch(run, secondPad: false);
+                run.Until(() => run.Get<bool>("gameOn"), "the match");
+                run.Tap(Buttons.Start);
+                Assert.True(run.Get<bool>("paused"));
+                Assert.Equal("PAUSED", run.Top.Title);
+                run.Choose("Resmue Game");
+                Assert.True(run.Get<bool>("gameOn"));
+                Assert.Equal("Local Game", run.Top.Title);
+
+                run.Tap(Buttons.Start);
+                run.Choose("Quit Game");
+                run.Frames(2);
+                Assert.Same(run.Message(4), run.ShownMessage);
+                run.Tap(Buttons.A);
+                Assert.False(run.Get<bool>("gameOn"));
+                Assert.False(run.Get<bool>("paused"));
+                Assert.Equal("Local Game", run.Top.Title);
+            });
+        }
+
+        [Fact]
+        public void UnpluggedPadPausesTheMatch()
+        {
+            GameRun.Play(run =>
+            {
+                StartLocalMatch(run);
+                run.Until(() => run.Get<bool>("gameOn"), "the match");
+                run.Pad2.Unplug();
+                try
+                {
+                    run.Until(() => run.Get<bool>("paused"), "the pause");
+                    run.Frames(2);
+                    Assert.Equal("CONTROLLER LOST", run.ShownMessage.Title);
+                    Assert.Equal("PAUSED", run.Top.Title);
+                }
+                finally
+                {
+                    run.Pad2.PlugIn();
+                }
+                run.Frames(5);
+                run.Tap(Buttons.A);
+                Assert.Null(run.ShownMessage);
+            });
+        }
+
+        [Fact]
+        public void ChangeBubblesIsTrialLockedAndAMatchSpawnsOnlyEnabledBubbles()
+        {
+            GameRun.Play(run =>
+            {
+                StartLocalMatchMenu(run);
+                run.Choose("Change Bubbles");
+                run.Frames(2);
+                Assert.Equal("Trial Mode", run.ShownMessage.Title);
+            });
+            GameRun.PlayPaid(run =>
+            {
+                StartLocalMatchMenu(run);
+                run.Choose("Change Bubbles");
+                Assert.Equal("Bubble Selector", run.Top.Title);
+                bool[] onOff = run.Get<bool[]>("bubbleOnOff");
+                string[] names = run.Get<string[]>("bubbleNames");
+                run.Tap(Buttons.A);
+                Assert.False(onOff[0]);
+                run.Tap(Buttons.X);
+                Assert.All(Enumerable.Range(0, names.Length), i => Assert.Equal(names[i] != "none", onOff[i]));
+                run.Tap(Buttons.Y);
+                Assert.DoesNotContain(true, onOff);
+                run.Choose("Lightning");
+                Assert.Equal(new[] { 1 }, Enumerable.Range(0, onOff.Length).Where(i => onOff[i]));
+                run.Tap(Buttons.B);
+                run.Choose("Play!");
+                run.Until(() => run.Get<bool>("gameOn"), "the match");
+                bubble[] bubbles = run.Get<bubble[]>("bubbleArray");
+                HashSet<string> spawned = new HashSet<string>();
+                for (int frame = 0; frame < 1500 && spawned.Count == 0; frame++)
+                {
+                    run.Frames(1);
+                    spawned.UnionWith(bubbles.Select(b => b.name).Where(name => name != "none"));
+                }
+                Assert.Equal(new[] { "lightning" }, spawned);
+            });
+        }
+
+        static void StartLocalMatchMenu(GameRun run)
+        {
+            run.StartToMainMenu();
+            run.Choose("New Game");
+            run.Choose("Local Game");
+        }
+
+        [Fact]
+        public void ChangeModifiersIsTrialLockedAndAMatchUsesThem()
+        {
+            GameRun.Play(run =>
+            {
+                StartLocalMatchMenu(run);
+                run.Choose("Change Modifiers");
+                run.Frames(2);
+                Assert.Equal("Trial Mode", run.ShownMessage.Title);
+            });
+            GameRun.PlayPaid(run =>
+            {
+                StartLocalMatchMenu(run);
+                run.Choose("Change Modifiers");
+                Assert.Equal("Environment Modifiers", run.Top.Title);
+                run.Choose("Gravity");
+                run.Choose("Ropes");
+                run.Choose("Marshmallow");
+                Assert.True(run.Get<bool>("lowGrav"));
+                Assert.True(run.Get<bool>("noRopes"));
+                Assert.True(run.Get<bool>("flamingMarsh"));
+                run.Tap(Buttons.X);
+                Assert.False(run.Get<bool>("lowGrav") || run.Get<bool>("noRopes") || run.Get<bool>("flamingMarsh") || run.Get<bool>("noMarsh"));
+                run.Tap(Buttons.Y);
+                Assert.False(run.Get<bool>("flamingMarsh") && run.Get<bool>("noMarsh"));
+                run.Tap(Buttons.X);
+
+                run.Tap(Buttons.A);
+                run.Tap(Buttons.A);
+                Assert.True(run.Get<bool>("noMarsh"));
+                Assert.False(run.Get<bool>("flamingMarsh"));
+                run.Tap(Buttons.DPadUp);
+                run.Tap(Buttons.A);
+                run.Tap(Buttons.DPadUp);
+                run.Tap(Buttons.A);
+                run.Tap(Buttons.B);
+                run.Choose("Play!");
+                run.Until(() => run.Get<bool>("gameOn"), "the match");
+                Assert.Equal(0.25f, run.Get<Microsoft.Xna.Framework.Vector2>("gravity").Y);
+                Assert.True(run.Get<bool>("noRopes"));
+                Assert.All(run.Get<GameObject[]>("bottomPlatArray"), plat => Assert.Equal(480 - 10, plat.Pos.Y));
+                run.Frames(120);
+                Assert.True(run.Get<player>("player1").Pos.Y < 480, "player 1 stands on a bottom platform");
+                Assert.Equal(0, run.Get<int>("plyr2Score"));
+            });
+        }
+
+        // What the peer's session received: the first int of each packet.
+        static List<int> PacketIds(NetworkSession session)
+        {
+            session.Update();
+            List<int> ids = new List<int>();
+            PacketReader reader = new PacketReader();
+            LocalNetworkGamer gamer = session.LocalGamers[0];
+            while (gamer.IsDataAvailable)
+            {
+                gamer.ReceiveData(reader, out NetworkGamer sender);
+                if (reader.Length >= 4)
+                {
+                    ids.Add(reader.ReadInt32());
+                }
+            }
+            return ids;
+        }
+
+        [Fact]
+        public void LiveGameHostsAndJoins()
+        {
+            GameRun.PlayPaid(run =>
+            {
+                StartLocalMatchMenu(run);
+                run.Tap(Buttons.B);
+                run.Choose("LIVE Game");
+                run.Frames(2);
+                Assert.Same(run.Message(7), run.ShownMessage);
+                run.Tap(Buttons.Y);
+                NetworkSession hosted = run.Get<NetworkSession>("networkSession");
+                Assert.True(hosted.IsHost);
+
+                using (AvailableNetworkSessionCollection found = NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, null))
+                {
+                    Assert.Equal(Environment.UserName, found[0].HostGamertag);
+                    NetworkSession peer = NetworkSession.Join(found[0]);
+                    try
+                    {
+                        run.Until(() => hosted.AllGamers.Count == 2, "the peer in the lobby");
+                        run.Frames(2);
+                        menu lobby = run.Get<menu>("lobby");
+                        Assert.EndsWith("| Not Ready", lobby.menuItems[2].title);
+                        Assert.EndsWith("| Not Ready", lobby.menuItems[3].title);
+
+                        peer.LocalGamers[0].IsReady = true;
+                        run.Frames(3);
+                        run.Tap(Buttons.A);
+                        Assert.Equal(NetworkSessionState.Playing, hosted.SessionState);
+                        run.Frames(3);
+                        Assert.Contains(-20, PacketIds(peer));
+                        Assert.Equal(NetworkSessionState.Playing, peer.SessionState);
+
+                        run.Until(() => run.Get<bool>("gameOn"), "the match");
+                        run.Tap(Buttons.Start);
+                        run.Choose("Quit Game");
+                        run.Frames(2);
+                        Assert.Same(run.Message(1), run.ShownMessage);
+                        run.Tap(Buttons.A);
+                        run.Frames(2);
+                        Assert.Contains(6, PacketIds(peer));
+                        run.Until(() => run.Get<NetworkSession>("networkSession") == null, "the host leaves the session");
+                    }
+                    finally
+                    {
+                        peer.Dispose();
+                    }
+                }
+
+                using (NetworkSession host = NetworkSession.Create(NetworkSessionType.PlayerMatch, 1, 2))
+                {
+                    run.Tap(Buttons.B);
+                    Assert.Equal("Game Type", run.Top.Title);
+                    run.Choose("LIVE Game");
+                    Assert.Equal("Open Games", run.Top.Title);
+                    Assert.Equal(Environment.UserName + "'s game", run.Top.menuItems[0].title);
+                    run.Tap(Buttons.A);
+                    NetworkSession joined = run.Get<NetworkSession>("networkSession");
+                    Assert.False(joined.IsHost);
+                    host.Update();
+                    Assert.Single(host.RemoteGamers);
+                }
+            });
+        }
+
+        [Fact]
+        public void LiveQuickmatchJoinsWhatItFinds()
+        {
+            GameRun.PlayPaid(run =>
+            {
+                StartLocalMatchMenu(run);
+                run.Tap(Buttons.B);
+                run.Choose("LIVE Quickmatch");
+                run.Frames(2);
+                Assert.Same(run.Message(31), run.ShownMessage);
+                Assert.Equal("No Games", run.ShownMessage.Title);
+                run.Tap(Buttons.A);
+                Assert.Null(run.ShownMessage);
+
+                using (NetworkSession host = NetworkSession.Create(NetworkSessionType.PlayerMatch, 1, 2))
+                {
+                    run.Tap(Buttons.A);
+                    NetworkSession joined = run.Get<NetworkSession>("networkSession");
+                    Assert.False(joined.IsHost);
+                    host.Update();
+                    Assert.Single(host.RemoteGamers);
                 }
             });
         }

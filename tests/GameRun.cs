@@ -79,6 +79,8 @@ namespace MduelTests
         void Execute()
         {
             Game.Run();
+            // As when the game's process ends: its LIVE session closes.
+            Get<Microsoft.Xna.Framework.Net.NetworkSession>("networkSession")?.Dispose();
             ended = true;
             toScript.Release();
             Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the script did not finish");

@@ -235,7 +235,6 @@ namespace Microsoft.Xna.Framework.Net
             NetworkSession session = new NetworkSession(true);
             session.Host = session.localGamers[0];
             session.listener = new TcpListener(Address(), Port());
-            session.listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             session.listener.Start();
             new Thread(session.Accept) { IsBackground = true }.Start();
             return session;

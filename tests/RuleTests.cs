@@ -1,0 +1,331 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Net;
+using mduel;
+using Xunit;
+
+namespace MduelTests
+{
+    // The rules the jobs rest on, each group through a running game.
+    public class RuleTests
+    {
+        static void StartLocalMatch(GameRun run)
+        {
+            run.StartToMainMenu();
+            run.Choose("New Game");
+            run.Choose("Local Game");
+            run.Choose("Play!");
+            run.Until(() => run.Get<bool>("gameOn"), "the match");
+            NoBubbles(run);
+        }
+
+        static void NoBubbles(GameRun run)
+        {
+            Array.Fill(run.Get<bool[]>("bubbleOnOff"), false);
+            foreach (bubble b in run.Get<bubble[]>("bubbleArray"))
+            {
+                b.name = "none";
+            }
+        }
+
+        [Fact]
+        public void MenusPageAfterTwentyItemsUseTwoColumnsAndWrapAround()
+        {
+            menu paged = new menu("Paged", new Vector2(50, 30), new Vector2(750, 450), "main", 30, null);
+            for (int i = 0; i < 23; i++)
+            {
+                paged.addMenuObject(i == 5 ? "none" : "item" + i, "f", i);
+            }
+            Assert.Equal(new Vector2(95, 90), paged.menuItems[0].pos);
+            Assert.Equal(new Vector2(95, 360), paged.menuItems[9].pos);
+            Assert.Equal(new Vector2(395, 90), paged.menuItems[10].pos);
+            Assert.Equal(1, paged.menuItems[19].pageNum);
+            Assert.Equal("item21", paged.menuItems[20].title);
+            Assert.Equal(2, paged.menuItems[20].pageNum);
+            Assert.Equal(new Vector2(95, 90), paged.menuItems[20].pos);
+            Assert.Equal(2, paged.page);
+
+            GameRun.Play(run =>
+            {
+                run.StartToMainMenu();
+                run.Tap(Buttons.DPadUp);
+                Assert.Equal(3, run.Top.current);
+                run.Tap(Buttons.DPadDown);
+                Assert.Equal(0, run.Top.current);
+
+                run.Choose("Help & Options");
+                run.Choose("Bubble List");
+                menu list = run.Top;
+                Assert.Equal("Bubble List", list.Title);
+                run.Tap(Buttons.DPadUp);
+                Assert.Equal(9, list.current);
+                run.Tap(Buttons.DPadDown);
+                Assert.Equal(0, list.current);
+                run.Tap(Buttons.DPadRight);
+                Assert.Equal(10, list.current);
+                run.Tap(Buttons.DPadUp);
+                Assert.Equal(17, list.current);
+                run.Tap(Buttons.DPadDown);
+                Assert.Equal(10, list.current);
+                run.Tap(Buttons.DPadLeft);
+                Assert.Equal(0, list.current);
+                run.Tap(Buttons.RightShoulder);
+                Assert.Equal(1, list.curPage);
+            });
+        }
+
+        static void AssertLinesFit(string text, SpriteFont font, float width)
+        {
+            Assert.Contains("\n", text);
+            foreach (string line in text.Split('\n'))
+            {
+                Assert.True(font.MeasureString(line.TrimEnd()).X <= width, "too wide: " + line);
+            }
+        }
+
+        [Fact]
+        public void MessagesAndTimedScreensWrapTheirText()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartToMainMenu();
+                run.Choose("Exit");
+                run.Frames(2);
+                SpriteFont font = run.Get<SpriteFont>("font");
+                message confirm = run.Message(0);
+                string text = (string)typeof(message).GetField("text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(confirm);
+                Assert.Equal("Are you sure you want to exit the game and return to your game library?", text.Replace("\n", "").Trim());
+                AssertLinesFit(text, font, confirm.bottomRight.X - confirm.topLeft.X - 40);
+
+                timedScreen screen = new timedScreen(string.Join(" ", Enumerable.Repeat("Marshmallow", 20)), 800, 480, font);
+                AssertLinesFit(screen.text, font, 700);
+
+                menu about = run.Get<menu>("about");
+                AssertLinesFit(about.menuItems[0].title, font, about.bottomRight.X - about.topLeft.X - 80);
+            });
+        }
+
+        [Fact]
+        public void BubblesSpawnOnlyWhenEnabledAndBounceUntilTheyExpire()
+        {
+            GameRun.Play(run =>
+            {
+                StartLocalMatch(run);
+                bubble[] bubbles = run.Get<bubble[]>("bubbleArray");
+                bool[] onOff = run.Get<bool[]>("bubbleOnOff");
+                Array.Fill(onOff, false);
+                bubbles[0].name = "none";
+                run.Call("spawnBubble", 0);
+                Assert.Equal("none", bubbles[0].name);
+
+                onOff[17] = true;
+                for (int i = 0; i < 500 && bubbles[0].name == "none"; i++)
+                {
+                    run.Call("spawnBubble", 0);
+                }
+                Assert.Equal("nuke", bubbles[0].name);
+                Assert.True(bubbles[0].active);
+                Assert.NotEqual(0, bubbles[0].Vel.X);
+                Assert.NotEqual(0, bubbles[0].Vel.Y);
+                bubbles[0].handleSpriteMovement(new GameTime());
+                Assert.Equal(17 * 46, bubbles[0].sourceRect.Y);
+
+                bubble b = bubbles[1];
+                b.name = "gun";
+                b.spawn();
+                b.Pos = new Vector2(798, 200);
+                b.Vel = new Vector2(4, 0);
+                b.Update(800, 480, false);
+                Assert.Equal(-4, b.Vel.X);
+                Assert.Equal(1, b.wallhits);
+
+                b.Pos = new Vector2(400, 419);
+                b.Vel = new Vector2(0, 4);
+                b.Update(800, 480, true);
+                Assert.Equal(4, b.Vel.Y);
+                b.Update(800, 480, false);
+                Assert.Equal(-4, b.Vel.Y);
+
+                b.wallhits = 8;
+                b.Pos = new Vector2(1, 200);
+                b.Vel = new Vector2(-4, 0);
+                b.Update(800, 480, false);
+                Assert.Equal("none", b.name);
+            });
+        }
+
+        [Fact]
+        public void PlayersJumpDuckRollAndClimbRopes()
+        {
+            GameRun.Play(run =>
+            {
+                StartLocalMatch(run);
+                player p1 = run.Get<player>("player1");
+                run.Until(() => p1.state == "standing", "player 1 lands");
+
+                run.Pad1.Press(Buttons.A);
+                run.Until(() => p1.state == "sJump", "a standing jump");
+                Assert.True(p1.Vel.Y < 0);
+                run.Pad1.Release(Buttons.A);
+                run.Until(() => p1.state == "standing", "player 1 lands again");
+
+                run.Pad1.Press(Buttons.B);
+                run.Until(() => p1.state == "duck", "a duck");
+                run.Pad1.Release(Buttons.B);
+                run.Until(() => p1.state == "standing", "standing up");
+
+                GameObject rope = run.Get<GameObject[]>("ropeArray")[0];
+                p1.Pos = new Vector2(rope.Pos.X, 350);
+                run.Until(() => p1.state == "rope", "player 1 at the rope");
+                run.Pad1.Press(Buttons.DPadUp);
+                run.Until(() => p1.state == "onRope", "climbing");
+                float y = p1.Pos.Y;
+                run.Frames(5);
+                run.Pad1.Release(Buttons.DPadUp);
+                Assert.True(p1.Pos.Y < y, "player 1 climbs up");
+                Assert.Equal(rope.Pos.X + 1, p1.Pos.X);
+
+                p1.Pos = new Vector2(120, 350);
+                p1.state = "falling";
+                run.Until(() => p1.state == "standing", "player 1 back on the ground");
+                run.Pad1.Press(Buttons.DPadRight);
+                run.Frames(3);
+                run.Pad1.Press(Buttons.B);
+                run.Until(() => p1.state == "duckRoll", "a roll");
+                Assert.Equal(3, p1.Vel.X);
+                run.Pad1.Release(Buttons.B);
+                run.Pad1.Release(Buttons.DPadRight);
+            });
+        }
+
+        [Fact]
+        public void PlatKillRemovesPlatformsAndVictoryScoresOncePerRound()
+        {
+            GameRun.Play(run =>
+            {
+                StartLocalMatch(run);
+                GameObject[] plats = run.Get<GameObject[]>("platArray");
+                int id = Array.FindIndex(plats, 16, plat => plat != null);
+                run.Call("platKill", id, false, false);
+                Assert.Null(plats[id]);
+                Assert.Null(run.Get<GameObject[]>("platColArray")[id]);
+                run.Call("platKill", 3, true, false);
+                Assert.Null(run.Get<GameObject[]>("bottomPlatArray")[3]);
+                Assert.Null(run.Get<GameObject[]>("bottomPlatColArray")[3]);
+
+                run.Until(() => run.Get<player>("player2").state == "standing", "player 2 lands");
+                run.Call("victory", 1);
+                run.Call("victory", 2);
+                Assert.Equal(1, run.Get<int>("plyr1Score"));
+                Assert.Equal(0, run.Get<int>("plyr2Score"));
+                Assert.True(run.Get<player>("player2").dying);
+                run.Frames(2);
+                run.Call("victory", 1);
+                Assert.Equal(1, run.Get<int>("plyr1Score"));
+                run.Until(() => run.Get<bool>("timedMenu"), "the score screen");
+                Assert.Equal("Guest 1:1  Guest 2:0", run.Get<timedScreen[]>("allTimedScreens")[1].text);
+            });
+        }
+
+        static readonly string[] stateNames =
+        {
+            "standing", "falling", "onRope", "ropeBottom", "ropeTop", "sJump", "bump", "gunFire",
+            "duckRoll", "jump", "dying", "duck", "rope", "death", "dead",
+        };
+
+        static readonly string[] powerNames =
+        {
+            "gun", "lightning", "grenade", "pMine", "sPuck", "aStrike", "tnt", "parachute", "pShield",
+            "transport", "invisible", "abilitykill", "jumpboots", "platkill", "nuke", "skull", "freeze", "swap",
+        };
+
+        // Packets the host sent, each as its ints from the start.
+        static List<List<int>> Received(NetworkSession session)
+        {
+            session.Update();
+            List<List<int>> packets = new List<List<int>>();
+            PacketReader reader = new PacketReader();
+            while (session.LocalGamers[0].IsDataAvailable)
+            {
+                session.LocalGamers[0].ReceiveData(reader, out NetworkGamer sender);
+                List<int> ints = new List<int>();
+                while (reader.Position + 4 <= reader.Length)
+                {
+                    ints.Add(reader.ReadInt32());
+                }
+                packets.Add(ints);
+            }
+            return packets;
+        }
+
+        [Fact]
+        public void HostAndClientAgreeOnStateAndPowerIds()
+        {
+            for (int id = 1; id <= powerNames.Length; id++)
+            {
+                Assert.Equal(id, (int)Enum.Parse<ePowNames>(powerNames[id - 1]));
+            }
+            GameRun.PlayPaid(run =>
+            {
+                run.StartToMainMenu();
+                run.Choose("New Game");
+                run.Choose("LIVE Game");
+                run.Tap(Buttons.Y);
+                NetworkSession hosted = run.Get<NetworkSession>("networkSession");
+                using (AvailableNetworkSessionCollection found = NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, null))
+                using (NetworkSession peer = NetworkSession.Join(found[0]))
+                {
+                    run.Until(() => hosted.AllGamers.Count == 2, "the peer joins");
+                    peer.LocalGamers[0].IsReady = true;
+                    run.Frames(3);
+                    run.Tap(Buttons.A);
+                    run.Until(() => run.Get<bool>("gameOn"), "the match");
+                    NoBubbles(run);
+                    player p1 = run.Get<player>("player1");
+                    player p2 = run.Get<player>("player2");
+                    PacketWriter writer = new PacketWriter();
+
+                    for (int id = 1; id <= stateNames.Length; id++)
+                    {
+                        writer.Write(7);
+                        writer.Write(new Vector2(10, 120));
+                        writer.Write(Vector2.Zero);
+                        writer.Write(id);
+                        writer.Write(5);
+                        peer.LocalGamers[0].SendData(writer, SendDataOptions.ReliableInOrder, peer.Host);
+                        run.Until(() => p2.state == stateNames[id - 1], "player 2 state " + id, 300);
+                    }
+                    for (int id = 0; id <= powerNames.Length; id++)
+                    {
+                        writer.Write(11);
+                        writer.Write(id);
+                        peer.LocalGamers[0].SendData(writer, SendDataOptions.ReliableInOrder, peer.Host);
+                        string name = id == 0 ? "none" : powerNames[id - 1];
+                        run.Until(() => p2.power == name, "player 2 power " + name, 300);
+                    }
+
+                    run.Until(() => p1.state == "standing", "player 1 stands");
+                    Received(peer);
+                    run.Frames(2);
+                    List<int> state = Received(peer).Last(packet => packet[0] == 2);
+                    Assert.Equal(Array.IndexOf(stateNames, p1.state) + 1, state[5]);
+
+                    bubble nuke = run.Get<bubble[]>("bubbleArray")[0];
+                    nuke.name = "nuke";
+                    nuke.active = true;
+                    nuke.Pos = p1.Pos;
+                    nuke.Vel = Vector2.Zero;
+                    run.Until(() => p1.power == "nuke", "player 1 picks up the nuke");
+                    run.Frames(2);
+                    Assert.Contains(Received(peer), packet => Enumerable.Range(1, packet.Count - 1).Any(i => packet[i - 1] == 11 && packet[i] == 15));
+                    Assert.Equal("nuke", powerNames[15 - 1]);
+                }
+            });
+        }
+    }
+}

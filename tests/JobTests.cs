@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Net;
@@ -464,6 +465,26 @@ namespace MduelTests
                     Assert.False(joined.IsHost);
                     host.Update();
                     Assert.Single(host.RemoteGamers);
+
+                    // The host starts and sends its world: no holes, ropes 2 to 5, its player's model and colour.
+                    host.StartGame();
+                    PacketWriter world = new PacketWriter();
+                    world.Write(-20);
+                    world.Write(-10);
+                    for (int rope = 2; rope < 6; rope++)
+                    {
+                        world.Write(new Vector2(100 * rope, 109));
+                        world.Write(new Vector2(2, 160));
+                        world.Write(new Vector2(100 * rope - 4, 100));
+                        world.Write(new Vector2(100 * rope - 4, 264));
+                    }
+                    world.Write(-50);
+                    world.Write(1);
+                    world.Write(2);
+                    host.LocalGamers[0].SendData(world, SendDataOptions.ReliableInOrder);
+                    run.Until(() => run.Get<bool>("timedMenu"), "the VS screen on the joined side");
+                    run.Until(() => run.Get<bool>("gameOn"), "the match on the joined side");
+                    Assert.Equal(new Vector2(300, 109), run.Get<GameObject[]>("ropeArray")[3].Pos);
                 }
             });
         }

@@ -700,7 +700,7 @@ namespace mduel
                     int packetType = this.packetReader.ReadInt32();
                     if (packetType == -20)
                     {
-                        if (!this.timedMenu && this.networkSession != null && this.networkSession.SessionState == NetworkSessionState.Lobby)
+                        if (!this.timedMenu && this.networkSession != null && !this.gameOn)
                         {
                             this.timedScreen(1);
                             this.resetContent();

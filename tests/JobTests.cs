@@ -161,15 +161,11 @@ namespace MduelTests
         [Fact]
         public void PlayerOptionsAreTrialLockedAndChangeModelsAndColours()
         {
-            GameRun.Play(run =>
+            AssertTrialLocked(run =>
             {
                 run.StartToMainMenu();
                 run.Choose("Help & Options");
-                run.Choose("Player Options");
-                run.Frames(2);
-                Assert.Equal("Trial Mode", run.ShownMessage.Title);
-                Assert.Equal("Help & Options", run.Top.Title);
-            });
+            }, "Player Options");
             GameRun.PlayPaid(run =>
             {
                 run.StartToMainMenu();
@@ -197,12 +193,24 @@ namespace MduelTests
             });
         }
 
+        // In trial mode the entry shows the Trial Mode message over the menu it is in.
+        static void AssertTrialLocked(Action<GameRun> toMenu, string entry)
+        {
+            GameRun.Play(run =>
+            {
+                toMenu(run);
+                string menuTitle = run.Top.Title;
+                run.Choose(entry);
+                run.Frames(2);
+                Assert.Equal("Trial Mode", run.ShownMessage.Title);
+                Assert.Equal(menuTitle, run.Top.Title);
+            });
+        }
+
         // New Game, Local Game, pad 2 joins, Play!: the VS screen, then the match.
         static void StartLocalMatch(GameRun run, bool secondPad = true)
         {
-            run.StartToMainMenu();
-            run.Choose("New Game");
-            run.Choose("Local Game");
+            StartLocalMatchMenu(run);
             if (secondPad)
             {
                 run.Tap(run.Pad2, Buttons.A);
@@ -295,13 +303,7 @@ namespace MduelTests
         [Fact]
         public void ChangeBubblesIsTrialLockedAndAMatchSpawnsOnlyEnabledBubbles()
         {
-            GameRun.Play(run =>
-            {
-                StartLocalMatchMenu(run);
-                run.Choose("Change Bubbles");
-                run.Frames(2);
-                Assert.Equal("Trial Mode", run.ShownMessage.Title);
-            });
+            AssertTrialLocked(StartLocalMatchMenu, "Change Bubbles");
             GameRun.PlayPaid(run =>
             {
                 StartLocalMatchMenu(run);
@@ -341,13 +343,7 @@ namespace MduelTests
         [Fact]
         public void ChangeModifiersIsTrialLockedAndAMatchUsesThem()
         {
-            GameRun.Play(run =>
-            {
-                StartLocalMatchMenu(run);
-                run.Choose("Change Modifiers");
-                run.Frames(2);
-                Assert.Equal("Trial Mode", run.ShownMessage.Title);
-            });
+            AssertTrialLocked(StartLocalMatchMenu, "Change Modifiers");
             GameRun.PlayPaid(run =>
             {
                 StartLocalMatchMenu(run);

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Net;
 using mduel;
 using Pads;
 using Xunit;
@@ -80,7 +82,7 @@ namespace MduelTests
         {
             Game.Run();
             // As when the game's process ends: its LIVE session closes.
-            Get<Microsoft.Xna.Framework.Net.NetworkSession>("networkSession")?.Dispose();
+            Get<NetworkSession>("networkSession")?.Dispose();
             ended = true;
             toScript.Release();
             Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the script did not finish");
@@ -225,6 +227,45 @@ namespace MduelTests
             Assert.Equal(index, top.current);
             Tap(Buttons.A);
             Frames(2);
+        }
+
+        // New Game, Local Game.
+        public void StartLocalMatchMenu()
+        {
+            StartToMainMenu();
+            Choose("New Game");
+            Choose("Local Game");
+        }
+
+        // New Game, Local Game, pad 2 joins, Play!: the VS screen, then the match.
+        public void StartLocalMatch(bool secondPad = true)
+        {
+            StartLocalMatchMenu();
+            if (secondPad)
+            {
+                Tap(pad2, Buttons.A);
+                Assert.True(Get<bool>("secondaryFound"));
+            }
+            Choose("Play!");
+        }
+
+        // The packets a session received, each as its ints from the start.
+        public static List<List<int>> Received(NetworkSession session)
+        {
+            session.Update();
+            List<List<int>> packets = new List<List<int>>();
+            PacketReader reader = new PacketReader();
+            while (session.LocalGamers[0].IsDataAvailable)
+            {
+                session.LocalGamers[0].ReceiveData(reader, out NetworkGamer sender);
+                List<int> ints = new List<int>();
+                while (reader.Position + 4 <= reader.Length)
+                {
+                    ints.Add(reader.ReadInt32());
+                }
+                packets.Add(ints);
+            }
+            return packets;
         }
     }
 }

@@ -207,24 +207,12 @@ namespace MduelTests
             });
         }
 
-        // New Game, Local Game, pad 2 joins, Play!: the VS screen, then the match.
-        static void StartLocalMatch(GameRun run, bool secondPad = true)
-        {
-            StartLocalMatchMenu(run);
-            if (secondPad)
-            {
-                run.Tap(run.Pad2, Buttons.A);
-                Assert.True(run.Get<bool>("secondaryFound"));
-            }
-            run.Choose("Play!");
-        }
-
         [Fact]
         public void LocalMatchIsWonByThreeRounds()
         {
             GameRun.Play(run =>
             {
-                StartLocalMatch(run);
+                run.StartLocalMatch();
                 timedScreen[] screens = run.Get<timedScreen[]>("allTimedScreens");
                 Assert.True(screens[0].active);
                 Assert.Equal("Guest 1 VS Guest 2", screens[0].text);
@@ -255,7 +243,7 @@ namespace MduelTests
         {
             GameRun.Play(run =>
             {
-                StartLocalMatch(run, secondPad: false);
+                run.StartLocalMatch(secondPad: false);
                 run.Until(() => run.Get<bool>("gameOn"), "the match");
                 run.Tap(Buttons.Start);
                 Assert.True(run.Get<bool>("paused"));
@@ -280,7 +268,7 @@ namespace MduelTests
         {
             GameRun.Play(run =>
             {
-                StartLocalMatch(run);
+                run.StartLocalMatch();
                 run.Until(() => run.Get<bool>("gameOn"), "the match");
                 run.Pad2.Unplug();
                 try
@@ -303,10 +291,10 @@ namespace MduelTests
         [Fact]
         public void ChangeBubblesIsTrialLockedAndAMatchSpawnsOnlyEnabledBubbles()
         {
-            AssertTrialLocked(StartLocalMatchMenu, "Change Bubbles");
+            AssertTrialLocked(run => run.StartLocalMatchMenu(), "Change Bubbles");
             GameRun.PlayPaid(run =>
             {
-                StartLocalMatchMenu(run);
+                run.StartLocalMatchMenu();
                 run.Choose("Change Bubbles");
                 Assert.Equal("Bubble Selector", run.Top.Title);
                 bool[] onOff = run.Get<bool[]>("bubbleOnOff");
@@ -333,20 +321,13 @@ namespace MduelTests
             });
         }
 
-        static void StartLocalMatchMenu(GameRun run)
-        {
-            run.StartToMainMenu();
-            run.Choose("New Game");
-            run.Choose("Local Game");
-        }
-
         [Fact]
         public void ChangeModifiersIsTrialLockedAndAMatchUsesThem()
         {
-            AssertTrialLocked(StartLocalMatchMenu, "Change Modifiers");
+            AssertTrialLocked(run => run.StartLocalMatchMenu(), "Change Modifiers");
             GameRun.PlayPaid(run =>
             {
-                StartLocalMatchMenu(run);
+                run.StartLocalMatchMenu();
                 run.Choose("Change Modifiers");
                 Assert.Equal("Environment Modifiers", run.Top.Title);
                 run.Choose("Gravity");
@@ -381,31 +362,13 @@ namespace MduelTests
             });
         }
 
-        // What the peer's session received: the first int of each packet.
-        static List<int> PacketIds(NetworkSession session)
-        {
-            session.Update();
-            List<int> ids = new List<int>();
-            PacketReader reader = new PacketReader();
-            LocalNetworkGamer gamer = session.LocalGamers[0];
-            while (gamer.IsDataAvailable)
-            {
-                gamer.ReceiveData(reader, out NetworkGamer sender);
-                if (reader.Length >= 4)
-                {
-                    ids.Add(reader.ReadInt32());
-                }
-            }
-            return ids;
-        }
-
         [Fact]
         public void LiveGameHostsAndJoins()
         {
             GameRun.PlayPaid(run =>
             {
-                StartLocalMatchMenu(run);
-                run.Tap(Buttons.B);
+                run.StartToMainMenu();
+                run.Choose("New Game");
                 run.Choose("LIVE Game");
                 run.Frames(2);
                 Assert.Same(run.Message(7), run.ShownMessage);
@@ -430,7 +393,7 @@ namespace MduelTests
                         run.Tap(Buttons.A);
                         Assert.Equal(NetworkSessionState.Playing, hosted.SessionState);
                         run.Frames(3);
-                        Assert.Contains(-20, PacketIds(peer));
+                        Assert.Contains(GameRun.Received(peer), packet => packet[0] == -20);
                         Assert.Equal(NetworkSessionState.Playing, peer.SessionState);
 
                         run.Until(() => run.Get<bool>("gameOn"), "the match");
@@ -440,7 +403,7 @@ namespace MduelTests
                         Assert.Same(run.Message(1), run.ShownMessage);
                         run.Tap(Buttons.A);
                         run.Frames(2);
-                        Assert.Contains(6, PacketIds(peer));
+                        Assert.Contains(GameRun.Received(peer), packet => packet[0] == 6);
                         run.Until(() => run.Get<NetworkSession>("networkSession") == null, "the host leaves the session");
                     }
                     finally
@@ -490,8 +453,8 @@ namespace MduelTests
         {
             GameRun.PlayPaid(run =>
             {
-                StartLocalMatchMenu(run);
-                run.Tap(Buttons.B);
+                run.StartToMainMenu();
+                run.Choose("New Game");
                 run.Choose("LIVE Quickmatch");
                 run.Frames(2);
                 Assert.Same(run.Message(31), run.ShownMessage);

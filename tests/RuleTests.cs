@@ -16,10 +16,7 @@ namespace MduelTests
     {
         static void StartLocalMatch(GameRun run)
         {
-            run.StartToMainMenu();
-            run.Choose("New Game");
-            run.Choose("Local Game");
-            run.Choose("Play!");
+            run.StartLocalMatch(secondPad: false);
             run.Until(() => run.Get<bool>("gameOn"), "the match");
             NoBubbles(run);
         }
@@ -244,25 +241,6 @@ namespace MduelTests
             "transport", "invisible", "abilitykill", "jumpboots", "platkill", "nuke", "skull", "freeze", "swap",
         };
 
-        // Packets the host sent, each as its ints from the start.
-        static List<List<int>> Received(NetworkSession session)
-        {
-            session.Update();
-            List<List<int>> packets = new List<List<int>>();
-            PacketReader reader = new PacketReader();
-            while (session.LocalGamers[0].IsDataAvailable)
-            {
-                session.LocalGamers[0].ReceiveData(reader, out NetworkGamer sender);
-                List<int> ints = new List<int>();
-                while (reader.Position + 4 <= reader.Length)
-                {
-                    ints.Add(reader.ReadInt32());
-                }
-                packets.Add(ints);
-            }
-            return packets;
-        }
-
         [Fact]
         public void HostAndClientAgreeOnStateAndPowerIds()
         {
@@ -310,9 +288,9 @@ namespace MduelTests
                     }
 
                     run.Until(() => p1.state == "standing", "player 1 stands");
-                    Received(peer);
+                    GameRun.Received(peer);
                     run.Frames(2);
-                    List<int> state = Received(peer).Last(packet => packet[0] == 2);
+                    List<int> state = GameRun.Received(peer).Last(packet => packet[0] == 2);
                     Assert.Equal(Array.IndexOf(stateNames, p1.state) + 1, state[5]);
 
                     bubble nuke = run.Get<bubble[]>("bubbleArray")[0];
@@ -322,7 +300,7 @@ namespace MduelTests
                     nuke.Vel = Vector2.Zero;
                     run.Until(() => p1.power == "nuke", "player 1 picks up the nuke");
                     run.Frames(2);
-                    Assert.Contains(Received(peer), packet => Enumerable.Range(1, packet.Count - 1).Any(i => packet[i - 1] == 11 && packet[i] == 15));
+                    Assert.Contains(GameRun.Received(peer), packet => Enumerable.Range(1, packet.Count - 1).Any(i => packet[i - 1] == 11 && packet[i] == 15));
                     Assert.Equal("nuke", powerNames[15 - 1]);
                 }
             });

@@ -102,10 +102,10 @@ namespace MduelTests
                 run.Tap(Buttons.B);
                 Assert.False(run.Get<GameObject>("controllerScreen").active);
 
-                foreach (string item in new[] { "Credits", "About PrivoTor Studios" })
+                foreach ((string item, string title) in new[] { ("Credits", "Credits"), ("About PrivoTor Studios", "About Us") })
                 {
                     run.Choose(item);
-                    Assert.NotSame(options, run.Top);
+                    Assert.Equal(title, run.Top.Title);
                     run.Tap(Buttons.B);
                     Assert.Same(options, run.Top);
                 }
@@ -338,8 +338,16 @@ namespace MduelTests
                 Assert.True(run.Get<bool>("flamingMarsh"));
                 run.Tap(Buttons.X);
                 Assert.False(run.Get<bool>("lowGrav") || run.Get<bool>("noRopes") || run.Get<bool>("flamingMarsh") || run.Get<bool>("noMarsh"));
-                run.Tap(Buttons.Y);
-                Assert.False(run.Get<bool>("flamingMarsh") && run.Get<bool>("noMarsh"));
+                // Y draws each setting at random: both gravities and rope settings and all three marshmallows turn up.
+                HashSet<string> drawn = new HashSet<string>();
+                for (int i = 0; i < 40 && drawn.Count < 7; i++)
+                {
+                    run.Tap(Buttons.Y);
+                    drawn.Add("lowGrav " + run.Get<bool>("lowGrav"));
+                    drawn.Add("noRopes " + run.Get<bool>("noRopes"));
+                    drawn.Add(run.Get<bool>("flamingMarsh") ? "flaming" : run.Get<bool>("noMarsh") ? "no marsh" : "marsh");
+                }
+                Assert.Equal(7, drawn.Count);
                 run.Tap(Buttons.X);
 
                 run.Tap(Buttons.A);

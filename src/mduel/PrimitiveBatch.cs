@@ -11,7 +11,7 @@ namespace mduel
         GraphicsDevice device;
         static BasicEffect effect; // one for the device, as the game makes a batch every frame
         PrimitiveType primitiveType;
-        VertexPositionColor[] vertices = new VertexPositionColor[600];
+        VertexPositionColor[] vertices = new VertexPositionColor[600]; // the water's triangles, 594 vertices at most
         int count;
 
         public PrimitiveBatch(GraphicsDevice graphicsDevice)
@@ -33,16 +33,12 @@ namespace mduel
 
         public void AddVertex(Vector2 position, Color color)
         {
-            if (count == vertices.Length)
-            {
-                System.Array.Resize(ref vertices, count * 2);
-            }
             vertices[count++] = new VertexPositionColor(new Vector3(position, 0), color);
         }
 
         public void End()
         {
-            int primitives = primitiveType == PrimitiveType.TriangleList ? count / 3 : count / 2;
+            int primitives = count / 3;
             if (primitives > 0)
             {
                 device.BlendState = BlendState.AlphaBlend;

@@ -3,7 +3,6 @@
 // (where MonoGame initialises SDL): MonoGame's own GamePad then reports it as PlayerIndex One, Two, ...
 using System;
 using System.Runtime.InteropServices;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
 namespace Pads
@@ -21,7 +20,6 @@ namespace Pads
         [DllImport(SDL)] static extern int SDL_NumJoysticks();
         [DllImport(SDL)] static extern int SDL_JoystickGetDeviceInstanceID(int deviceIndex);
         [DllImport(SDL)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
-        [DllImport(SDL)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
 
         IntPtr joystick;
 
@@ -58,13 +56,6 @@ namespace Pads
             SDL_JoystickSetVirtualButton(joystick, SdlButton(button), (byte)(down ? 1 : 0));
         }
 
-        // Up is positive Y, as XNA reports it.
-        public void LeftStick(Vector2 position)
-        {
-            SDL_JoystickSetVirtualAxis(joystick, 0, (short)(position.X * short.MaxValue));
-            SDL_JoystickSetVirtualAxis(joystick, 1, (short)(-position.Y * short.MaxValue));
-        }
-
         // Button numbers of SDL_GameControllerButton.
         static int SdlButton(Buttons button)
         {
@@ -74,7 +65,6 @@ namespace Pads
                 case Buttons.B: return 1;
                 case Buttons.X: return 2;
                 case Buttons.Y: return 3;
-                case Buttons.Back: return 4;
                 case Buttons.Start: return 6;
                 case Buttons.LeftShoulder: return 9;
                 case Buttons.RightShoulder: return 10;

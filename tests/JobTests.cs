@@ -215,7 +215,7 @@ namespace MduelTests
                 run.StartLocalMatch();
                 timedScreen[] screens = run.Get<timedScreen[]>("allTimedScreens");
                 Assert.True(screens[0].active);
-                Assert.Equal("Guest 1 VS Guest 2", screens[0].text);
+                Assert.Equal(Environment.UserName + " VS Guest 2", screens[0].text);
                 for (int round = 1; round <= 3; round++)
                 {
                     run.Until(() => run.Get<bool>("gameOn"), "round " + round);
@@ -225,7 +225,7 @@ namespace MduelTests
                     if (round < 3)
                     {
                         run.Until(() => screens[1].active, "the score screen");
-                        Assert.Equal("Guest 1:0  Guest 2:" + round, screens[1].text);
+                        Assert.Equal(Environment.UserName + ":0  Guest 2:" + round, screens[1].text);
                     }
                 }
                 run.Until(() => screens[2].active, "the winner screen");
@@ -450,6 +450,7 @@ namespace MduelTests
                     world.Write(2);
                     host.LocalGamers[0].SendData(world, SendDataOptions.ReliableInOrder);
                     run.Until(() => run.Get<bool>("timedMenu"), "the VS screen on the joined side");
+                    Assert.Equal(Environment.UserName + " VS " + Environment.UserName, run.Get<timedScreen[]>("allTimedScreens")[0].text);
                     run.Until(() => run.Get<bool>("gameOn"), "the match on the joined side");
                     Assert.Equal(new Vector2(300, 109), run.Get<GameObject[]>("ropeArray")[3].Pos);
                 }

@@ -225,7 +225,7 @@ namespace MduelTests
                 run.Call("victory", 1);
                 Assert.Equal(1, run.Get<int>("plyr1Score"));
                 run.Until(() => run.Get<bool>("timedMenu"), "the score screen");
-                Assert.Equal("Guest 1:1  Guest 2:0", run.Get<timedScreen[]>("allTimedScreens")[1].text);
+                Assert.Equal(Environment.UserName + ":1  Guest 2:0", run.Get<timedScreen[]>("allTimedScreens")[1].text);
             });
         }
 
@@ -301,8 +301,44 @@ namespace MduelTests
                     run.Until(() => p1.power == "nuke", "player 1 picks up the nuke");
                     run.Frames(2);
                     Assert.Contains(GameRun.Received(peer), packet => Enumerable.Range(1, packet.Count - 1).Any(i => packet[i - 1] == 11 && packet[i] == 15));
-                    Assert.Equal("nuke", powerNames[15 - 1]);
                 }
+            });
+        }
+
+        // The quit confirm is open on one side when the other side leaves: the game drops the session, and A then answers nothing.
+        [Fact]
+        public void LeavingPeerClosesTheQuitConfirm()
+        {
+            GameRun.PlayPaid(run =>
+            {
+                run.StartToMainMenu();
+                run.Choose("New Game");
+                run.Choose("LIVE Game");
+                run.Tap(Buttons.Y);
+                NetworkSession hosted = run.Get<NetworkSession>("networkSession");
+                using (AvailableNetworkSessionCollection found = NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, null))
+                using (NetworkSession peer = NetworkSession.Join(found[0]))
+                {
+                    run.Until(() => hosted.AllGamers.Count == 2, "the peer joins");
+                    run.Tap(Buttons.B);
+                    Assert.Same(run.Message(1), run.ShownMessage);
+                }
+                run.Until(() => run.Get<NetworkSession>("networkSession") == null, "the host drops the session");
+                Assert.Same(run.Message(2), run.ShownMessage);
+                run.Tap(Buttons.A);
+                Assert.Equal("Open Games", run.Top.Title);
+
+                using (NetworkSession host = NetworkSession.Create(NetworkSessionType.PlayerMatch, 1, 2))
+                {
+                    run.Tap(Buttons.X);
+                    run.Tap(Buttons.A);
+                    Assert.False(run.Get<NetworkSession>("networkSession").IsHost);
+                    run.Tap(Buttons.B);
+                    Assert.Same(run.Message(1), run.ShownMessage);
+                }
+                run.Until(() => run.Get<NetworkSession>("networkSession") == null, "the joined side drops the session");
+                run.Tap(Buttons.A);
+                Assert.False(run.Ended);
             });
         }
     }

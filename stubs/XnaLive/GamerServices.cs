@@ -1,6 +1,7 @@
 // Stand-in for Microsoft.Xna.Framework.GamerServices (Xbox LIVE sign-in and marketplace),
-// which MonoGame does not have. Nobody signs in here and there is no store: the game
-// stays unpaid (trial mode) and names its players "Guest 1" and "Guest 2".
+// which MonoGame does not have. Player one is signed in under the machine's user name, the
+// name the Net stand-in gives its local gamer; nobody else signs in. There is no store: the
+// game stays unpaid (trial mode).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,9 +49,15 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class SignedInGamer : Gamer
     {
+        internal SignedInGamer(PlayerIndex index, string gamertag)
+        {
+            PlayerIndex = index;
+            Gamertag = gamertag;
+        }
+
         public PlayerIndex PlayerIndex { get; }
 
-        // Nobody signs in here, so this is never raised.
+        // Player one is signed in from the start, so this is never raised.
 #pragma warning disable 67
         public static event EventHandler<SignedInEventArgs> SignedIn;
 #pragma warning restore 67
@@ -61,10 +68,10 @@ namespace Microsoft.Xna.Framework.GamerServices
         public SignedInGamer Gamer { get; }
     }
 
-    // Always empty: nobody signs in here.
+    // Only player one, under the machine's user name.
     public class SignedInGamerCollection : IEnumerable<SignedInGamer>
     {
-        readonly List<SignedInGamer> gamers = new List<SignedInGamer>();
+        readonly List<SignedInGamer> gamers = new List<SignedInGamer> { new SignedInGamer(PlayerIndex.One, Environment.UserName) };
 
         public SignedInGamer this[PlayerIndex index] => gamers.Find(g => g.PlayerIndex == index);
 

@@ -353,6 +353,7 @@ namespace mduel
             this.gameOn = false;
             this.paused = true;
             this.allMessageArray[2].active = true;
+            this.allMessageArray[1].active = false;
             this.ply1Rounds = 0;
             this.ply2Rounds = 0;
             if (this.networkSession != null)
@@ -370,6 +371,7 @@ namespace mduel
             {
                 this.allMessageArray[2].active = true;
             }
+            this.allMessageArray[1].active = false;
             this.gameOn = false;
             this.paused = true;
             this.resetContent();

@@ -247,6 +247,22 @@ namespace MduelTests
             Choose("Play!");
         }
 
+        // New Game, LIVE Game, Y: the game hosts, and the session returned joins it as the other side.
+        public NetworkSession HostLiveGame()
+        {
+            StartToMainMenu();
+            Choose("New Game");
+            Choose("LIVE Game");
+            Tap(Buttons.Y);
+            NetworkSession hosted = Get<NetworkSession>("networkSession");
+            using (AvailableNetworkSessionCollection found = NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, null))
+            {
+                NetworkSession peer = NetworkSession.Join(found[0]);
+                Until(() => hosted.AllGamers.Count == 2, "the other side joins");
+                return peer;
+            }
+        }
+
         // The packets a session received, each as its ints from the start.
         public static List<List<int>> Received(NetworkSession session)
         {

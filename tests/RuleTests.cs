@@ -250,15 +250,8 @@ namespace MduelTests
             }
             GameRun.PlayPaid(run =>
             {
-                run.StartToMainMenu();
-                run.Choose("New Game");
-                run.Choose("LIVE Game");
-                run.Tap(Buttons.Y);
-                NetworkSession hosted = run.Get<NetworkSession>("networkSession");
-                using (AvailableNetworkSessionCollection found = NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, null))
-                using (NetworkSession peer = NetworkSession.Join(found[0]))
+                using (NetworkSession peer = run.HostLiveGame())
                 {
-                    run.Until(() => hosted.AllGamers.Count == 2, "the peer joins");
                     peer.LocalGamers[0].IsReady = true;
                     run.Frames(3);
                     run.Tap(Buttons.A);
@@ -311,15 +304,8 @@ namespace MduelTests
         {
             GameRun.PlayPaid(run =>
             {
-                run.StartToMainMenu();
-                run.Choose("New Game");
-                run.Choose("LIVE Game");
-                run.Tap(Buttons.Y);
-                NetworkSession hosted = run.Get<NetworkSession>("networkSession");
-                using (AvailableNetworkSessionCollection found = NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, null))
-                using (NetworkSession peer = NetworkSession.Join(found[0]))
+                using (NetworkSession peer = run.HostLiveGame())
                 {
-                    run.Until(() => hosted.AllGamers.Count == 2, "the peer joins");
                     run.Tap(Buttons.B);
                     Assert.Same(run.Message(1), run.ShownMessage);
                 }

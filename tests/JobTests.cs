@@ -397,7 +397,7 @@ namespace MduelTests
                         Assert.EndsWith("| Not Ready", lobby.menuItems[3].title);
 
                         peer.LocalGamers[0].IsReady = true;
-                        run.Frames(3);
+                        run.Until(() => hosted.RemoteGamers[0].IsReady, "the peer is ready");
                         run.Tap(Buttons.A);
                         Assert.Equal(NetworkSessionState.Playing, hosted.SessionState);
                         run.Frames(3);

@@ -253,7 +253,7 @@ namespace MduelTests
                 using (NetworkSession peer = run.HostLiveGame())
                 {
                     peer.LocalGamers[0].IsReady = true;
-                    run.Frames(3);
+                    run.Until(() => run.Get<NetworkSession>("networkSession").RemoteGamers[0].IsReady, "the peer is ready");
                     run.Tap(Buttons.A);
                     run.Until(() => run.Get<bool>("gameOn"), "the match");
                     NoBubbles(run);

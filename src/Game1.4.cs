@@ -146,7 +146,7 @@ namespace mduel
                         for (int i = 0; i < activeMenuArray.Length; i++)
                         {
                             //if the pause menu is found at the bottom of the stack
-                            if (activeMenuArray[i + 1] == null && activeMenuArray[i].Title == "PAUSED")
+                            if (activeMenuArray[i] != null && (i + 1 == activeMenuArray.Length || activeMenuArray[i + 1] == null) && activeMenuArray[i].Title == "PAUSED")
                             {
                                 soundHandeler("menuBSound");
                                 activeMenuArray.SetValue(null, i);
@@ -179,7 +179,7 @@ namespace mduel
                     for (int i = 0; i < activeMenuArray.Length; i++)
                     {
                         //if the pause menu is found at the bottom of the stack
-                        if (activeMenuArray[i + 1] == null && activeMenuArray[i].Title == "PAUSED")
+                        if (activeMenuArray[i] != null && (i + 1 == activeMenuArray.Length || activeMenuArray[i + 1] == null) && activeMenuArray[i].Title == "PAUSED")
                         {
                             soundHandeler("menuBSound");
                             activeMenuArray.SetValue(null, i);
@@ -886,7 +886,7 @@ namespace mduel
 
             if (networkSession.AllGamers.Count == 2)
             {
-                int j = 3;
+                int j = 2;
                 foreach (NetworkGamer gamer in networkSession.AllGamers)
                 {
                     if (gamer == networkSession.Host)
@@ -905,7 +905,7 @@ namespace mduel
                             lobby.menuItems[j].title += "| Not Ready";
                         }
                     }
-                    j--;
+                    j++;
                 }
             }
 

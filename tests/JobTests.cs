@@ -248,6 +248,12 @@ namespace MduelTests
                 run.Tap(Buttons.Start);
                 Assert.True(run.Get<bool>("paused"));
                 Assert.Equal("PAUSED", run.Top.Title);
+                // Start resumes only from the pause menu itself, not from a menu opened above it.
+                run.Choose("Help & Options");
+                run.Tap(Buttons.Start);
+                Assert.Equal("Help & Options", run.Top.Title);
+                Assert.True(run.Get<bool>("paused"));
+                run.Tap(Buttons.B);
                 run.Choose("Resmue Game");
                 Assert.True(run.Get<bool>("gameOn"));
                 Assert.Equal("Local Game", run.Top.Title);
@@ -398,6 +404,9 @@ namespace MduelTests
 
                         peer.LocalGamers[0].IsReady = true;
                         run.Until(() => hosted.RemoteGamers[0].IsReady, "the peer is ready");
+                        run.Frames(2);
+                        Assert.EndsWith("| Not Ready", lobby.menuItems[2].title);
+                        Assert.EndsWith("| Ready", lobby.menuItems[3].title);
                         run.Tap(Buttons.A);
                         Assert.Equal(NetworkSessionState.Playing, hosted.SessionState);
                         run.Frames(3);
@@ -406,6 +415,10 @@ namespace MduelTests
 
                         run.Until(() => run.Get<bool>("gameOn"), "the match");
                         run.Tap(Buttons.Start);
+                        run.Choose("Help & Options");
+                        run.Tap(Buttons.Start);
+                        Assert.Equal("Help & Options", run.Top.Title);
+                        run.Tap(Buttons.B);
                         run.Choose("Quit Game");
                         run.Frames(2);
                         Assert.Same(run.Message(1), run.ShownMessage);

@@ -31,6 +31,7 @@ namespace MduelTests
         readonly Action<GameRun> script;
         Thread thread;
         volatile bool done, ended;
+        Action onGameThread;
         Exception failure;
 
         public Game1 Game { get; }
@@ -131,6 +132,8 @@ namespace MduelTests
                     run.toScript.Release();
                 }
                 run.toGame.Wait();
+                run.onGameThread?.Invoke();
+                run.onGameThread = null;
                 if (run.done)
                 {
                     Game.Exit();
@@ -150,6 +153,13 @@ namespace MduelTests
                     throw new TimeoutException("the game stopped giving frames");
                 }
             }
+        }
+
+        // Runs the action on the game's thread, where its graphics device is current, then one frame.
+        public void OnGameThread(Action action)
+        {
+            onGameThread = action;
+            Frames(1);
         }
 
         public void Until(Func<bool> condition, string what, int maxFrames = 3000)

@@ -50,6 +50,25 @@ namespace MduelTests
             GameRun.Play(run =>
             {
                 run.StartToMainMenu();
+                // The paged menu drawn: "RB:Next" at its top right, where a one-page menu shows nothing.
+                paged.tex2D = run.Top.tex2D;
+                Color[] pixels = new Color[800 * 480];
+                run.OnGameThread(() =>
+                {
+                    GraphicsDevice device = run.Game.GraphicsDevice;
+                    using (RenderTarget2D target = new RenderTarget2D(device, 800, 480))
+                    using (SpriteBatch batch = new SpriteBatch(device))
+                    {
+                        device.SetRenderTarget(target);
+                        batch.Begin();
+                        paged.Draw(batch, run.Get<SpriteFont>("font"));
+                        batch.End();
+                        device.SetRenderTarget(null);
+                        target.GetData(pixels);
+                    }
+                });
+                Assert.Contains(pixels.Where((pixel, i) => i % 800 >= 690 && i % 800 < 740 && i / 800 >= 40 && i / 800 < 62), pixel => pixel.G > 100);
+
                 run.Tap(Buttons.DPadUp);
                 Assert.Equal(3, run.Top.current);
                 run.Tap(Buttons.DPadDown);

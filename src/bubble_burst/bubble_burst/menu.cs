@@ -170,7 +170,7 @@ namespace mduel {
                 spriteBatch.Draw(backgroundTex, new Rectangle(titX2, titY2, backgroundTex.Width, backgroundTex.Height), Color.White);
             }
 
-            if (temp > 20) {
+            if (page > 1) {
                 spriteBatch.DrawString(font, "Total Found:" + items, new Vector2(topLeft.X + 10, bottomRight.Y - fontSize.Y - 25), Color.LimeGreen);
                 if (curPage != page) {
                     spriteBatch.DrawString(font, "RB:Next", new Vector2(bottomRight.X - font.MeasureString("RB:Next").X - 10, topLeft.Y + 10), Color.LimeGreen);

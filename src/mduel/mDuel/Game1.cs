@@ -366,7 +366,7 @@ namespace mduel
                     aGamer.BeginGetProfile(
                         result =>
                         {
-                            aGamerProfile = aGamer.EndGetProfile(result);
+                            aGamerProfile = e.Gamer.EndGetProfile(result);
                         }, null);
                 }
             );

@@ -1,6 +1,6 @@
 namespace mduel
 {
-    // Packet ids and power ids as the readers in mduelxna40/mduel/mduel/Game1.cs read them
+    // Packet ids and power ids as the readers in Game1.DrawMenusAndSessions.cs read them
     enum PacketTypes
     {
         SpawnBubble = 1,

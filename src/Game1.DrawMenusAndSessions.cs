@@ -472,75 +472,75 @@ namespace mduel
                         this.player2.firing = this.packetReader.ReadBoolean();
                         this.player2.facing = this.packetReader.ReadString();
                         packetType = this.packetReader.ReadInt32();
-                        if (packetType == 1)
+                        if (packetType == (int)ePowNames.gun)
                         {
                             this.player2.power = "gun";
                         }
-                        else if (packetType == 2)
+                        else if (packetType == (int)ePowNames.lightning)
                         {
                             this.player2.power = "lightning";
                         }
-                        else if (packetType == 3)
+                        else if (packetType == (int)ePowNames.grenade)
                         {
                             this.player2.power = "grenade";
                         }
-                        else if (packetType == 4)
+                        else if (packetType == (int)ePowNames.pMine)
                         {
                             this.player2.power = "pMine";
                         }
-                        else if (packetType == 5)
+                        else if (packetType == (int)ePowNames.sPuck)
                         {
                             this.player2.power = "sPuck";
                         }
-                        else if (packetType == 6)
+                        else if (packetType == (int)ePowNames.aStrike)
                         {
                             this.player2.power = "aStrike";
                         }
-                        else if (packetType == 7)
+                        else if (packetType == (int)ePowNames.tnt)
                         {
                             this.player2.power = "tnt";
                         }
-                        else if (packetType == 8)
+                        else if (packetType == (int)ePowNames.parachute)
                         {
                             this.player2.power = "parachute";
                         }
-                        else if (packetType == 9)
+                        else if (packetType == (int)ePowNames.pShield)
                         {
                             this.player2.power = "pShield";
                         }
-                        else if (packetType == 10)
+                        else if (packetType == (int)ePowNames.transport)
                         {
                             this.player2.power = "transport";
                         }
-                        else if (packetType == 11)
+                        else if (packetType == (int)ePowNames.invisible)
                         {
                             this.player2.power = "invisible";
                         }
-                        else if (packetType == 12)
+                        else if (packetType == (int)ePowNames.abilitykill)
                         {
                             this.player2.power = "abilitykill";
                         }
-                        else if (packetType == 13)
+                        else if (packetType == (int)ePowNames.jumpboots)
                         {
                             this.player2.power = "jumpboots";
                         }
-                        else if (packetType == 14)
+                        else if (packetType == (int)ePowNames.platkill)
                         {
                             this.player2.power = "platkill";
                         }
-                        else if (packetType == 15)
+                        else if (packetType == (int)ePowNames.nuke)
                         {
                             this.player2.power = "nuke";
                         }
-                        else if (packetType == 16)
+                        else if (packetType == (int)ePowNames.skull)
                         {
                             this.player2.power = "skull";
                         }
-                        else if (packetType == 17)
+                        else if (packetType == (int)ePowNames.freeze)
                         {
                             this.player2.power = "freeze";
                         }
-                        else if (packetType == 18)
+                        else if (packetType == (int)ePowNames.swap)
                         {
                             this.player2.power = "swap";
                         }
@@ -574,96 +574,96 @@ namespace mduel
                     {
                         this.victory(this.packetReader.ReadInt32());
                     }
-                    else if (packetType == 11)
+                    else if (packetType == (int)PacketTypes.PowerUpPickUp)
                     {
                         switch (this.packetReader.ReadInt32())
                         {
-                            case 1:
+                            case (int)ePowNames.gun:
                                 {
                                     this.player2.power = "gun";
                                     break;
                                 }
-                            case 2:
+                            case (int)ePowNames.lightning:
                                 {
                                     this.player2.power = "lightning";
                                     break;
                                 }
-                            case 3:
+                            case (int)ePowNames.grenade:
                                 {
                                     this.player2.power = "grenade";
                                     break;
                                 }
-                            case 4:
+                            case (int)ePowNames.pMine:
                                 {
                                     this.player2.power = "pMine";
                                     break;
                                 }
-                            case 5:
+                            case (int)ePowNames.sPuck:
                                 {
                                     this.player2.power = "sPuck";
                                     break;
                                 }
-                            case 6:
+                            case (int)ePowNames.aStrike:
                                 {
                                     this.player2.power = "aStrike";
                                     break;
                                 }
-                            case 7:
+                            case (int)ePowNames.tnt:
                                 {
                                     this.player2.power = "tnt";
                                     break;
                                 }
-                            case 8:
+                            case (int)ePowNames.parachute:
                                 {
                                     this.player2.power = "parachute";
                                     break;
                                 }
-                            case 9:
+                            case (int)ePowNames.pShield:
                                 {
                                     this.player2.power = "pShield";
                                     break;
                                 }
-                            case 10:
+                            case (int)ePowNames.transport:
                                 {
                                     this.player2.power = "transport";
                                     break;
                                 }
-                            case 11:
+                            case (int)ePowNames.invisible:
                                 {
                                     this.player2.power = "invisible";
                                     break;
                                 }
-                            case 12:
+                            case (int)ePowNames.abilitykill:
                                 {
                                     this.player2.power = "abilitykill";
                                     break;
                                 }
-                            case 13:
+                            case (int)ePowNames.jumpboots:
                                 {
                                     this.player2.power = "jumpboots";
                                     break;
                                 }
-                            case 14:
+                            case (int)ePowNames.platkill:
                                 {
                                     this.player2.power = "platkill";
                                     break;
                                 }
-                            case 15:
+                            case (int)ePowNames.nuke:
                                 {
                                     this.player2.power = "nuke";
                                     break;
                                 }
-                            case 16:
+                            case (int)ePowNames.skull:
                                 {
                                     this.player2.power = "skull";
                                     break;
                                 }
-                            case 17:
+                            case (int)ePowNames.freeze:
                                 {
                                     this.player2.power = "freeze";
                                     break;
                                 }
-                            case 18:
+                            case (int)ePowNames.swap:
                                 {
                                     this.player2.power = "swap";
                                     break;
@@ -751,81 +751,81 @@ namespace mduel
                     {
                         switch (packetType)
                         {
-                            case 1:
+                            case (int)PacketTypes.SpawnBubble:
                                 {
                                     int bubbleIndex = this.packetReader.ReadInt32();
                                     this.bubbleArray[bubbleIndex].Pos = this.packetReader.ReadVector2();
                                     this.bubbleArray[bubbleIndex].Vel = this.packetReader.ReadVector2();
                                     packetType = this.packetReader.ReadInt32();
-                                    if (packetType == 1)
+                                    if (packetType == (int)ePowNames.gun)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "gun";
                                     }
-                                    else if (packetType == 2)
+                                    else if (packetType == (int)ePowNames.lightning)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "lightning";
                                     }
-                                    else if (packetType == 3)
+                                    else if (packetType == (int)ePowNames.grenade)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "grenade";
                                     }
-                                    else if (packetType == 4)
+                                    else if (packetType == (int)ePowNames.pMine)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "pMine";
                                     }
-                                    else if (packetType == 5)
+                                    else if (packetType == (int)ePowNames.sPuck)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "sPuck";
                                     }
-                                    else if (packetType == 6)
+                                    else if (packetType == (int)ePowNames.aStrike)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "aStrike";
                                     }
-                                    else if (packetType == 7)
+                                    else if (packetType == (int)ePowNames.tnt)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "tnt";
                                     }
-                                    else if (packetType == 8)
+                                    else if (packetType == (int)ePowNames.parachute)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "parachute";
                                     }
-                                    else if (packetType == 9)
+                                    else if (packetType == (int)ePowNames.pShield)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "pShield";
                                     }
-                                    else if (packetType == 10)
+                                    else if (packetType == (int)ePowNames.transport)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "transport";
                                     }
-                                    else if (packetType == 11)
+                                    else if (packetType == (int)ePowNames.invisible)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "invisible";
                                     }
-                                    else if (packetType == 12)
+                                    else if (packetType == (int)ePowNames.abilitykill)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "abilitykill";
                                     }
-                                    else if (packetType == 13)
+                                    else if (packetType == (int)ePowNames.jumpboots)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "jumpboots";
                                     }
-                                    else if (packetType == 14)
+                                    else if (packetType == (int)ePowNames.platkill)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "platkill";
                                     }
-                                    else if (packetType == 15)
+                                    else if (packetType == (int)ePowNames.nuke)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "nuke";
                                     }
-                                    else if (packetType == 16)
+                                    else if (packetType == (int)ePowNames.skull)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "skull";
                                     }
-                                    else if (packetType == 17)
+                                    else if (packetType == (int)ePowNames.freeze)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "freeze";
                                     }
-                                    else if (packetType == 18)
+                                    else if (packetType == (int)ePowNames.swap)
                                     {
                                         this.bubbleArray[bubbleIndex].name = "swap";
                                     }
@@ -905,75 +905,75 @@ namespace mduel
                                     this.player1.firing = this.packetReader.ReadBoolean();
                                     this.player1.facing = this.packetReader.ReadString();
                                     packetType = this.packetReader.ReadInt32();
-                                    if (packetType == 1)
+                                    if (packetType == (int)ePowNames.gun)
                                     {
                                         this.player1.power = "gun";
                                     }
-                                    else if (packetType == 2)
+                                    else if (packetType == (int)ePowNames.lightning)
                                     {
                                         this.player1.power = "lightning";
                                     }
-                                    else if (packetType == 3)
+                                    else if (packetType == (int)ePowNames.grenade)
                                     {
                                         this.player1.power = "grenade";
                                     }
-                                    else if (packetType == 4)
+                                    else if (packetType == (int)ePowNames.pMine)
                                     {
                                         this.player1.power = "pMine";
                                     }
-                                    else if (packetType == 5)
+                                    else if (packetType == (int)ePowNames.sPuck)
                                     {
                                         this.player1.power = "sPuck";
                                     }
-                                    else if (packetType == 6)
+                                    else if (packetType == (int)ePowNames.aStrike)
                                     {
                                         this.player1.power = "aStrike";
                                     }
-                                    else if (packetType == 7)
+                                    else if (packetType == (int)ePowNames.tnt)
                                     {
                                         this.player1.power = "tnt";
                                     }
-                                    else if (packetType == 8)
+                                    else if (packetType == (int)ePowNames.parachute)
                                     {
                                         this.player1.power = "parachute";
                                     }
-                                    else if (packetType == 9)
+                                    else if (packetType == (int)ePowNames.pShield)
                                     {
                                         this.player1.power = "pShield";
                                     }
-                                    else if (packetType == 10)
+                                    else if (packetType == (int)ePowNames.transport)
                                     {
                                         this.player1.power = "transport";
                                     }
-                                    else if (packetType == 11)
+                                    else if (packetType == (int)ePowNames.invisible)
                                     {
                                         this.player1.power = "invisible";
                                     }
-                                    else if (packetType == 12)
+                                    else if (packetType == (int)ePowNames.abilitykill)
                                     {
                                         this.player1.power = "abilitykill";
                                     }
-                                    else if (packetType == 13)
+                                    else if (packetType == (int)ePowNames.jumpboots)
                                     {
                                         this.player1.power = "jumpboots";
                                     }
-                                    else if (packetType == 14)
+                                    else if (packetType == (int)ePowNames.platkill)
                                     {
                                         this.player1.power = "platkill";
                                     }
-                                    else if (packetType == 15)
+                                    else if (packetType == (int)ePowNames.nuke)
                                     {
                                         this.player1.power = "nuke";
                                     }
-                                    else if (packetType == 16)
+                                    else if (packetType == (int)ePowNames.skull)
                                     {
                                         this.player1.power = "skull";
                                     }
-                                    else if (packetType == 17)
+                                    else if (packetType == (int)ePowNames.freeze)
                                     {
                                         this.player1.power = "freeze";
                                     }
-                                    else if (packetType == 18)
+                                    else if (packetType == (int)ePowNames.swap)
                                     {
                                         this.player1.power = "swap";
                                     }
@@ -1017,96 +1017,96 @@ namespace mduel
                                     this.victory(this.packetReader.ReadInt32());
                                     break;
                                 }
-                            case 11:
+                            case (int)PacketTypes.PowerUpPickUp:
                                 {
                                     switch (this.packetReader.ReadInt32())
                                     {
-                                        case 1:
+                                        case (int)ePowNames.gun:
                                             {
                                                 this.player1.power = "gun";
                                                 break;
                                             }
-                                        case 2:
+                                        case (int)ePowNames.lightning:
                                             {
                                                 this.player1.power = "lightning";
                                                 break;
                                             }
-                                        case 3:
+                                        case (int)ePowNames.grenade:
                                             {
                                                 this.player1.power = "grenade";
                                                 break;
                                             }
-                                        case 4:
+                                        case (int)ePowNames.pMine:
                                             {
                                                 this.player1.power = "pMine";
                                                 break;
                                             }
-                                        case 5:
+                                        case (int)ePowNames.sPuck:
                                             {
                                                 this.player1.power = "sPuck";
                                                 break;
                                             }
-                                        case 6:
+                                        case (int)ePowNames.aStrike:
                                             {
                                                 this.player1.power = "aStrike";
                                                 break;
                                             }
-                                        case 7:
+                                        case (int)ePowNames.tnt:
                                             {
                                                 this.player1.power = "tnt";
                                                 break;
                                             }
-                                        case 8:
+                                        case (int)ePowNames.parachute:
                                             {
                                                 this.player1.power = "parachute";
                                                 break;
                                             }
-                                        case 9:
+                                        case (int)ePowNames.pShield:
                                             {
                                                 this.player1.power = "pShield";
                                                 break;
                                             }
-                                        case 10:
+                                        case (int)ePowNames.transport:
                                             {
                                                 this.player1.power = "transport";
                                                 break;
                                             }
-                                        case 11:
+                                        case (int)ePowNames.invisible:
                                             {
                                                 this.player1.power = "invisible";
                                                 break;
                                             }
-                                        case 12:
+                                        case (int)ePowNames.abilitykill:
                                             {
                                                 this.player1.power = "abilitykill";
                                                 break;
                                             }
-                                        case 13:
+                                        case (int)ePowNames.jumpboots:
                                             {
                                                 this.player1.power = "jumpboots";
                                                 break;
                                             }
-                                        case 14:
+                                        case (int)ePowNames.platkill:
                                             {
                                                 this.player1.power = "platkill";
                                                 break;
                                             }
-                                        case 15:
+                                        case (int)ePowNames.nuke:
                                             {
                                                 this.player1.power = "nuke";
                                                 break;
                                             }
-                                        case 16:
+                                        case (int)ePowNames.skull:
                                             {
                                                 this.player1.power = "skull";
                                                 break;
                                             }
-                                        case 17:
+                                        case (int)ePowNames.freeze:
                                             {
                                                 this.player1.power = "freeze";
                                                 break;
                                             }
-                                        case 18:
+                                        case (int)ePowNames.swap:
                                             {
                                                 this.player1.power = "swap";
                                                 break;

@@ -41,75 +41,75 @@ namespace mduel
                     packetWriter.Write(player2.facing);
                     if (player2.power == "gun")
                     {
-                        packetWriter.Write((int)1);         // 1 = gun
+                        packetWriter.Write((int)ePowNames.gun);
                     }
                     if (player2.power == "lightning")
                     {
-                        packetWriter.Write((int)2);
+                        packetWriter.Write((int)ePowNames.lightning);
                     }
                     if (player2.power == "grenade")
                     {
-                        packetWriter.Write((int)3);
+                        packetWriter.Write((int)ePowNames.grenade);
                     }
                     if (player2.power == "pMine")
                     {
-                        packetWriter.Write((int)4);
+                        packetWriter.Write((int)ePowNames.pMine);
                     }
                     if (player2.power == "sPuck")
                     {
-                        packetWriter.Write((int)5);
+                        packetWriter.Write((int)ePowNames.sPuck);
                     }
                     if (player2.power == "aStrike")
                     {
-                        packetWriter.Write((int)6);
+                        packetWriter.Write((int)ePowNames.aStrike);
                     }
                     if (player2.power == "tnt")
                     {
-                        packetWriter.Write((int)7);
+                        packetWriter.Write((int)ePowNames.tnt);
                     }
                     if (player2.power == "parachute")
                     {
-                        packetWriter.Write((int)8);
+                        packetWriter.Write((int)ePowNames.parachute);
                     }
                     if (player2.power == "pShield")
                     {
-                        packetWriter.Write((int)9);
+                        packetWriter.Write((int)ePowNames.pShield);
                     }
                     if (player2.power == "transport")
                     {
-                        packetWriter.Write((int)10);
+                        packetWriter.Write((int)ePowNames.transport);
                     }
                     if (player2.power == "invisible")
                     {
-                        packetWriter.Write((int)11);
+                        packetWriter.Write((int)ePowNames.invisible);
                     }
                     if (player2.power == "abilitykill")
                     {
-                        packetWriter.Write((int)12);
+                        packetWriter.Write((int)ePowNames.abilitykill);
                     }
                     if (player2.power == "jumpboots")
                     {
-                        packetWriter.Write((int)13);
+                        packetWriter.Write((int)ePowNames.jumpboots);
                     }
                     if (player2.power == "platkill")
                     {
-                        packetWriter.Write((int)14);
+                        packetWriter.Write((int)ePowNames.platkill);
                     }
                     if (player2.power == "nuke")
                     {
-                        packetWriter.Write((int)15);
+                        packetWriter.Write((int)ePowNames.nuke);
                     }
                     if (player2.power == "skull")
                     {
-                        packetWriter.Write((int)16);
+                        packetWriter.Write((int)ePowNames.skull);
                     }
                     if (player2.power == "freeze")
                     {
-                        packetWriter.Write((int)17);
+                        packetWriter.Write((int)ePowNames.freeze);
                     }
                     if (player2.power == "swap")
                     {
-                        packetWriter.Write((int)18);
+                        packetWriter.Write((int)ePowNames.swap);
                     }
                 }
                 // end sending packet

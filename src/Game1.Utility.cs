@@ -276,75 +276,75 @@ namespace mduel
                             packetWriter.Write(player1.facing);
                             if (player1.power == "gun")
                             {
-                                packetWriter.Write(1);
+                                packetWriter.Write((int)ePowNames.gun);
                             }
                             else if (player1.power == "lightning")
                             {
-                                packetWriter.Write(2);
+                                packetWriter.Write((int)ePowNames.lightning);
                             }
                             else if (player1.power == "grenade")
                             {
-                                packetWriter.Write(3);
+                                packetWriter.Write((int)ePowNames.grenade);
                             }
                             else if (player1.power == "pMine")
                             {
-                                packetWriter.Write(4);
+                                packetWriter.Write((int)ePowNames.pMine);
                             }
                             else if (player1.power == "sPuck")
                             {
-                                packetWriter.Write(5);
+                                packetWriter.Write((int)ePowNames.sPuck);
                             }
                             else if (player1.power == "aStrike")
                             {
-                                packetWriter.Write(6);
+                                packetWriter.Write((int)ePowNames.aStrike);
                             }
                             else if (player1.power == "tnt")
                             {
-                                packetWriter.Write(7);
+                                packetWriter.Write((int)ePowNames.tnt);
                             }
                             else if (player1.power == "parachute")
                             {
-                                packetWriter.Write(8);
+                                packetWriter.Write((int)ePowNames.parachute);
                             }
                             else if (player1.power == "pShield")
                             {
-                                packetWriter.Write(9);
+                                packetWriter.Write((int)ePowNames.pShield);
                             }
                             else if (player1.power == "transport")
                             {
-                                packetWriter.Write(10);
+                                packetWriter.Write((int)ePowNames.transport);
                             }
                             else if (player1.power == "invisible")
                             {
-                                packetWriter.Write(11);
+                                packetWriter.Write((int)ePowNames.invisible);
                             }
                             else if (player1.power == "abilitykill")
                             {
-                                packetWriter.Write(12);
+                                packetWriter.Write((int)ePowNames.abilitykill);
                             }
                             else if (player1.power == "jumpboots")
                             {
-                                packetWriter.Write(13);
+                                packetWriter.Write((int)ePowNames.jumpboots);
                             }
                             else if (player1.power == "platkill")
                             {
-                                packetWriter.Write(14);
+                                packetWriter.Write((int)ePowNames.platkill);
                             }
                             else if (player1.power == "nuke")
                             {
-                                packetWriter.Write(15);
+                                packetWriter.Write((int)ePowNames.nuke);
                             }
                             else if (player1.power == "skull")
                             {
-                                packetWriter.Write(16);
+                                packetWriter.Write((int)ePowNames.skull);
                             }
                             else if (player1.power == "freeze")
                             {
-                                packetWriter.Write(17);
+                                packetWriter.Write((int)ePowNames.freeze);
                             }
                             else if (player1.power == "swap")
                             {
-                                packetWriter.Write(18);
+                                packetWriter.Write((int)ePowNames.swap);
                             }
                         }
                     }

@@ -815,18 +815,18 @@ namespace mduel
         private void DrawMessage()
         {
             spriteBatch.Begin();
-            bool noMessage = false;
+            bool messageFound = false;
             for (int i = 0; i < allMessageArray.Length; i++)
             {
                 if (allMessageArray[i] != null && allMessageArray[i].active == true)
                 {
                     messageActive = true;
-                    noMessage = true;
+                    messageFound = true;
                     allMessageArray[i].Draw(spriteBatch, font);
                     i = allMessageArray.Length;
                 }
             }
-            if (noMessage == false)
+            if (messageFound == false)
             {
                 messageActive = false;
             }

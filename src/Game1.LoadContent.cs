@@ -465,20 +465,20 @@ namespace mduel
                 new animSprite("lightEffect", "none", lightTex, 1, new Vector2(-100, 100), 40, 50);
             p2lightning.setAnimProp(20, 1f);
 
-            bubble test;
-            for (int i = 0; i < 3; i++)
+            bubble newBubble;
+            for (int i = 0; i < bubbleArray.Length; i++)
             {
-                test =
+                newBubble =
                     new bubble("none", "gun", bubbleBlock, 1, new Vector2(-100, 0), 45, 46);
-                bubbleArray[i] = test;
+                bubbleArray[i] = newBubble;
                 bubbleArray[i].setAnimProp(10, 1.5f);
             }
 
             for (int i = 0; i < 18; i++)
             {
-                test =
+                newBubble =
                     new bubble("none", "gun", bubbleBlock, 1, new Vector2(-100, 0), 45, 46);
-                menuBubbles[i] = test;
+                menuBubbles[i] = newBubble;
                 menuBubbles[i].setAnimProp(10, 1.5f);
             }
 
@@ -575,75 +575,75 @@ namespace mduel
                 }
             }
 
-            int test2;
+            int platformChoice;
             Texture2D platformTexture = platform01;
 
             for (int i = 0; i < (int)numbplats; i++)
             {
-                test2 = rnd.Next(1, 4);
-                if (test2 == 1)
+                platformChoice = rnd.Next(1, 4);
+                if (platformChoice == 1)
                 {
                     platformTexture = platform01;
                 }
-                else if (test2 == 2)
+                else if (platformChoice == 2)
                 {
                     platformTexture = platform02;
                 }
-                else if (test2 == 3)
+                else if (platformChoice == 3)
                 {
                     platformTexture = platform03;
                 }
-                GameObject test3 =
+                GameObject plat =
                     new GameObject("plat" + i, platformTexture, new Vector2(screenW / 20, screenH / 6 / 5), new Vector2(0, 0));
-                platArray[i] = test3;
+                platArray[i] = plat;
             }
 
             for (int i = 0; i < (int)numbBotPlats; i++)
             {
-                test2 = rnd.Next(1, 4);
-                if (test2 == 1)
+                platformChoice = rnd.Next(1, 4);
+                if (platformChoice == 1)
                 {
                     platformTexture = platform01;
                 }
-                else if (test2 == 2)
+                else if (platformChoice == 2)
                 {
                     platformTexture = platform02;
                 }
-                else if (test2 == 3)
+                else if (platformChoice == 3)
                 {
                     platformTexture = platform03;
                 }
-                GameObject test3 =
+                GameObject bottomPlat =
                     new GameObject("bottomPlat" + i, platformTexture, new Vector2(screenW / 20, screenH / 6 / 5), new Vector2(0, 0));
-                bottomPlatArray[i] = test3;
+                bottomPlatArray[i] = bottomPlat;
             }
 
             for (int i = 0; i < (int)numbBotPlats; i++)
             {
-                GameObject test3 =
+                GameObject bottomPlat =
                     new GameObject("bottomPlatTopCol" + i, platform01, new Vector2(screenW / 20, 1), new Vector2(0, 0));
-                bottomPlatColArray[i] = test3;
+                bottomPlatColArray[i] = bottomPlat;
             }
 
             for (int i = 0; i < (int)numbplats; i++)
             {
-                GameObject test3 =
+                GameObject plat =
                     new GameObject("platTopCol" + i, platform01, new Vector2(screenW / 20, 1), new Vector2(0, 0));
-                platColArray[i] = test3;
+                platColArray[i] = plat;
             }
 
             for (int i = 0; i < numbRopes; i++)
             {
-                GameObject test3 =
+                GameObject ropePiece =
                     new GameObject("rope" + i, rope, new Vector2(screenW / 275, screenH / 30 * 23 + 3), new Vector2(0, 0));
-                ropeArray[i] = test3;
+                ropeArray[i] = ropePiece;
 
-                test3 =
+                ropePiece =
                     new GameObject("ropeTop" + i, ropeTop, new Vector2(9, 9), new Vector2(0, 0));
-                ropeTopArray[i] = test3;
-                test3 =
+                ropeTopArray[i] = ropePiece;
+                ropePiece =
                     new GameObject("ropeBottom" + i, ropeTop, new Vector2(9, 9), new Vector2(0, 0));
-                ropeBottomArray[i] = test3;
+                ropeBottomArray[i] = ropePiece;
             }
 
             for (int i = 0; i < waterArray.Length; i++)

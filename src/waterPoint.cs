@@ -11,11 +11,11 @@ namespace mduel {
         float tension;
         int tHeight;
 
-        public waterPoint(Vector2 PosIn, int fricIn, int tensionIn) {
+        public waterPoint(Vector2 PosIn, int heightIn, int tensionIn) {
             Pos = PosIn;
             fric = 0.05f;
             tension = .015f;
-            tHeight = fricIn;
+            tHeight = heightIn;
             Vel = new Vector2(0, 2);
         }
 

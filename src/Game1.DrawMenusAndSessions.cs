@@ -116,7 +116,7 @@ namespace mduel
                     }
                     else if (this.activeMenuArray[c].Title == "Settings")
                     {
-                       this. spriteBatch.Draw(this.blanks, new Rectangle((int)this.activeMenuArray[c].menuItems[0].pos.X + (int)this.font.MeasureString(this.activeMenuArray[c].menuItems[0].title).X + 50, (int)this.activeMenuArray[c].menuItems[0].pos.Y + 10, 210, 3), Color.LimeGreen);
+                       this.spriteBatch.Draw(this.blanks, new Rectangle((int)this.activeMenuArray[c].menuItems[0].pos.X + (int)this.font.MeasureString(this.activeMenuArray[c].menuItems[0].title).X + 50, (int)this.activeMenuArray[c].menuItems[0].pos.Y + 10, 210, 3), Color.LimeGreen);
                        this.spriteBatch.Draw(this.blanks, new Rectangle((int)(this.activeMenuArray[c].menuItems[0].pos.X + this.font.MeasureString(this.activeMenuArray[c].menuItems[0].title).X + 50f) + (int)(this.soundVol * 200.0), (int)this.activeMenuArray[c].menuItems[0].pos.Y, 10, (int)this.font.MeasureString(this.activeMenuArray[c].menuItems[0].title).Y), Color.LimeGreen);
                        this.spriteBatch.Draw(this.blanks, new Rectangle((int)this.activeMenuArray[c].menuItems[1].pos.X + (int)this.font.MeasureString(this.activeMenuArray[c].menuItems[1].title).X + 50, (int)this.activeMenuArray[c].menuItems[1].pos.Y + 10, 210, 3), Color.LimeGreen);
                         this.spriteBatch.Draw(this.blanks, new Rectangle((int)(this.activeMenuArray[c].menuItems[1].pos.X + this.font.MeasureString(this.activeMenuArray[c].menuItems[1].title).X + 50f) + (int)(this.musicVol * 200.0), (int)this.activeMenuArray[c].menuItems[1].pos.Y, 10, (int)this.font.MeasureString(this.activeMenuArray[c].menuItems[0].title).Y), Color.LimeGreen);
@@ -153,10 +153,10 @@ namespace mduel
                     
                     if (!this.secondaryFound)
                     {
-                        Vector2 pos = new Vector2((float)(this.screenW / 2) - this.font.MeasureString("Player 2 Press A to Join!").X / 2f, this.activeMenuArray[c].topLeft.Y + 30.0f);
+                        Vector2 pos = new Vector2(this.screenW / 2 - this.font.MeasureString("Player 2 Press A to Join!").X / 2f, this.activeMenuArray[c].topLeft.Y + 30.0f);
                         if (this.activeMenuArray[c].Title == "Local Game" || this.activeMenuArray[c].Title == "Bubble Selector" || this.activeMenuArray[c].Title == "Environment Modifiers")
                         {
-                           this. spriteBatch.DrawString(this.font, "Player 2 Press A to Join!", pos, Color.LimeGreen);
+                           this.spriteBatch.DrawString(this.font, "Player 2 Press A to Join!", pos, Color.LimeGreen);
                         }
                     }
                     if (controllerScreen.active)
@@ -188,7 +188,7 @@ namespace mduel
                 {
                     this.splash02.Draw(this.spriteBatch);
                     --this.timedMenuTime;
-                    this.spriteBatch.DrawString(this.font, "Press A to start", new Vector2((float)(this.screenW / 2) - this.font.MeasureString("Press A to start").X / 2f, (float)(this.screenH / 4 * 3)), Color.Purple);
+                    this.spriteBatch.DrawString(this.font, "Press A to start", new Vector2(this.screenW / 2 - this.font.MeasureString("Press A to start").X / 2f, this.screenH / 4 * 3), Color.Purple);
                 }
             }
             else
@@ -224,7 +224,7 @@ namespace mduel
                     {
                         int count = sessions.Count;
                         activeGames = null;
-                        activeGames = new menu("Open Games", new Vector2((float)(this.screenW / 12), (float)(this.screenH / 16)), new Vector2((float)(this.screenW / 12 * 11), (float)(this.screenH / 16 * 15)), "gameType", count, blanks);
+                        activeGames = new menu("Open Games", new Vector2(this.screenW / 12, this.screenH / 16), new Vector2(this.screenW / 12 * 11, this.screenH / 16 * 15), "gameType", count, blanks);
                         this.activeGames.setAtext("A:Join Game");
                         this.activeGames.setBtext("B:Back");
                         this.activeGames.setXtext("X:Refresh");
@@ -274,7 +274,7 @@ namespace mduel
                         int count = sessions.Count;
                         if (count != 0)
                         {
-                            this.JoinSession((int)Math.Round((double)(count / 2)));
+                            this.JoinSession(count / 2);
                         }
                         else
                         {
@@ -346,7 +346,6 @@ namespace mduel
         }
         private void GamerJoinedEventHandler(object sender, GamerJoinedEventArgs e)     //used when a gamer has joined
         {
-            int gamerIndex = this.networkSession.AllGamers.IndexOf(e.Gamer);
         }
         private void GamerLeftEventHandler(object sender, GamerLeftEventArgs e)     //used when a game is left
         {

@@ -1,13 +1,14 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Net;
 
 namespace mduel
 {
     public partial class Game1
     {
-        private void UpdateGameStuff(GameTime gameTime, Microsoft.Xna.Framework.Net.LocalNetworkGamer gamer)
+        private void UpdateGameStuff(GameTime gameTime, LocalNetworkGamer gamer)
         {
-            if (gameOn || (networkSession != null && networkSession.SessionState == Microsoft.Xna.Framework.Net.NetworkSessionState.Playing && !paused))
+            if (gameOn || (networkSession != null && networkSession.SessionState == NetworkSessionState.Playing && !paused))
             {
                 backgroundMusic("play");
                 if (networkSession != null && networkSession.IsHost)
@@ -92,8 +93,7 @@ namespace mduel
                 //check to make sure player isn't controlling while unplugged
                 if (secondaryFound)
                 {
-                    GamePadState padState = GamePad.GetState(primary);
-                    if (!padState.IsConnected || !GamePad.GetState(secondary).IsConnected)
+                    if (!GamePad.GetState(primary).IsConnected || !GamePad.GetState(secondary).IsConnected)
                     {
                         soundHandeler("menuASound");
                         backgroundMusic("pause");
@@ -1256,15 +1256,15 @@ namespace mduel
                             packetWriter.Write(4);
                             packetWriter.Write(plyr1Score);
                             packetWriter.Write(plyr2Score);
-                            Microsoft.Xna.Framework.Net.LocalNetworkGamer local = (Microsoft.Xna.Framework.Net.LocalNetworkGamer)networkSession.Host;
-                            local.SendData(packetWriter, Microsoft.Xna.Framework.Net.SendDataOptions.ReliableInOrder);
+                            LocalNetworkGamer local = (LocalNetworkGamer)networkSession.Host;
+                            local.SendData(packetWriter, SendDataOptions.ReliableInOrder);
                         }
                         else if (networkSession != null && !networkSession.IsHost)
                         {
                             packetWriter.Write(4);
                             packetWriter.Write(plyr1Score);
                             packetWriter.Write(plyr2Score);
-                            gamer.SendData(packetWriter, Microsoft.Xna.Framework.Net.SendDataOptions.ReliableInOrder, networkSession.Host);
+                            gamer.SendData(packetWriter, SendDataOptions.ReliableInOrder, networkSession.Host);
                         }
 
                     }
@@ -1277,15 +1277,15 @@ namespace mduel
                             packetWriter.Write(5);
                             packetWriter.Write(plyr1Score);
                             packetWriter.Write(plyr2Score);
-                            Microsoft.Xna.Framework.Net.LocalNetworkGamer local = (Microsoft.Xna.Framework.Net.LocalNetworkGamer)networkSession.Host;
-                            local.SendData(packetWriter, Microsoft.Xna.Framework.Net.SendDataOptions.ReliableInOrder);
+                            LocalNetworkGamer local = (LocalNetworkGamer)networkSession.Host;
+                            local.SendData(packetWriter, SendDataOptions.ReliableInOrder);
                         }
                         else if (networkSession != null && !networkSession.IsHost)
                         {
                             packetWriter.Write(5);
                             packetWriter.Write(plyr1Score);
                             packetWriter.Write(plyr2Score);
-                            gamer.SendData(packetWriter, Microsoft.Xna.Framework.Net.SendDataOptions.ReliableInOrder, networkSession.Host);
+                            gamer.SendData(packetWriter, SendDataOptions.ReliableInOrder, networkSession.Host);
                         }
                     }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
@@ -210,7 +209,7 @@ namespace mduel
                     else
                     {
                         //client sending to host
-                        LocalNetworkGamer gamerClient = (LocalNetworkGamer)networkSession.LocalGamers[0];
+                        LocalNetworkGamer gamerClient = networkSession.LocalGamers[0];
                         gamerClient.SendData(packetWriter, SendDataOptions.ReliableInOrder);
                         networkSession.Update();
                     }
@@ -868,7 +867,7 @@ namespace mduel
             foreach (NetworkGamer gamer in networkSession.AllGamers)
             {
                 string title = gamer.Gamertag;
-                for (int j = 0; j < 16 - gamer.Gamertag.Count(); j++)
+                for (int j = 0; j < 16 - gamer.Gamertag.Length; j++)
                 {
                     title += " ";
                 }
@@ -892,7 +891,7 @@ namespace mduel
                     if (gamer == networkSession.Host)
                     {
                         lobby.menuItems[j].title = gamer.Gamertag;
-                        for (int k = 0; k < 16 - gamer.Gamertag.Count(); k++)
+                        for (int k = 0; k < 16 - gamer.Gamertag.Length; k++)
                         {
                             lobby.menuItems[j].title += " ";
                         }

@@ -474,7 +474,7 @@ namespace mduel
                 bubbleArray[i].setAnimProp(10, 1.5f);
             }
 
-            for (int i = 0; i < 18; i++)
+            for (int i = 0; i < menuBubbles.Length; i++)
             {
                 newBubble =
                     new bubble("none", "gun", bubbleBlock, 1, new Vector2(-100, 0), 45, 46);
@@ -501,7 +501,7 @@ namespace mduel
             menuBubbles[16].name = "freeze";
             menuBubbles[17].name = "swap";
 
-            for (int i = 0; i < 18; i++)
+            for (int i = 0; i < menuBubbles.Length; i++)
             {
                 menuBubbles[i].spawn();
             }
@@ -578,7 +578,7 @@ namespace mduel
             int platformChoice;
             Texture2D platformTexture = platform01;
 
-            for (int i = 0; i < (int)numbplats; i++)
+            for (int i = 0; i < numbplats; i++)
             {
                 platformChoice = rnd.Next(1, 4);
                 if (platformChoice == 1)
@@ -598,7 +598,7 @@ namespace mduel
                 platArray[i] = plat;
             }
 
-            for (int i = 0; i < (int)numbBotPlats; i++)
+            for (int i = 0; i < numbBotPlats; i++)
             {
                 platformChoice = rnd.Next(1, 4);
                 if (platformChoice == 1)
@@ -618,14 +618,14 @@ namespace mduel
                 bottomPlatArray[i] = bottomPlat;
             }
 
-            for (int i = 0; i < (int)numbBotPlats; i++)
+            for (int i = 0; i < numbBotPlats; i++)
             {
                 GameObject bottomPlat =
                     new GameObject("bottomPlatTopCol" + i, platform01, new Vector2(screenW / 20, 1), new Vector2(0, 0));
                 bottomPlatColArray[i] = bottomPlat;
             }
 
-            for (int i = 0; i < (int)numbplats; i++)
+            for (int i = 0; i < numbplats; i++)
             {
                 GameObject plat =
                     new GameObject("platTopCol" + i, platform01, new Vector2(screenW / 20, 1), new Vector2(0, 0));
@@ -648,10 +648,9 @@ namespace mduel
 
             for (int i = 0; i < waterArray.Length; i++)
             {
-                double rad = i;
-                waterPoint test3 =
-                    new waterPoint(new Vector2((float)(screenW / (waterArray.Length / 1.1) * i), (434 + 1) + (float)Math.Sin(rad) * 5), 434 + 1, 2);
-                waterArray[i] = test3;
+                waterPoint point =
+                    new waterPoint(new Vector2((float)(screenW / (waterArray.Length / 1.1) * i), 435 + (float)Math.Sin(i) * 5), 435, 2);
+                waterArray[i] = point;
             }
 
             if (!startScreenRun)

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Input;
 
-using Microsoft.Xna.Framework.Net;     //ADDED
+using Microsoft.Xna.Framework.Net;
 
 /*
  * v1.0.0.0 - initial distribition version of the game i thought was bug free or close to it.  lol
@@ -35,7 +35,7 @@ namespace mduel
                 // send a packet if this comp isn't the server
                 if (networkSession != null && !networkSession.IsHost && player2.power != "none")
                 {
-                    packetWriter.Write((int)8);
+                    packetWriter.Write(8);
 
                     packetWriter.Write(player2.firing);
                     packetWriter.Write(player2.facing);

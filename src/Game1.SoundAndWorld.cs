@@ -362,14 +362,14 @@ namespace mduel
                 platColArray[i].Pos = platArray[i].Pos;
             } //end for loop
 
-            for (int i = 52; i < 70; i++)
+            for (int i = 52; i < numbplats; i++)
             {
                 platArray[i].Pos.X = ((screenW / 20) * (i-51));
                 platArray[i].Pos.Y = (screenH / 6) * 4;
                 platColArray[i].Pos = platArray[i].Pos;
             } //end for loop
 
-            for (int i = 0; i < 70; i++)
+            for (int i = 0; i < numbplats; i++)
             {
                 platColArray[i].Pos.Y = platArray[i].Pos.Y - 4;
             }
@@ -560,7 +560,7 @@ namespace mduel
                 platColArray[i].Pos = platArray[i].Pos;
             } //end for loop
 
-            for (int i = 52; i < 70; i++)
+            for (int i = 52; i < numbplats; i++)
             {
                 platArray[i].Pos.X = ((screenW / 20) * (i-51));
                 platArray[i].Pos.Y = (screenH / 6) * 4;
@@ -643,9 +643,7 @@ namespace mduel
             if (networkSession == null)
             {
              
-                GamePadState isConnected = GamePad.GetState(primary);
-
-                if ((isConnected.IsConnected) && (GetGamerTag(primary) != null))
+                if ((GamePad.GetState(primary).IsConnected) && (GetGamerTag(primary) != null))
                 {
                     profile1 = GetGamerTag(primary);            
                 }
@@ -723,22 +721,22 @@ namespace mduel
         {
             for (int i = 0; i < platArray.Length; i++)
             {
-                Texture2D tex = base.Content.Load<Texture2D>("platform01");
+                Texture2D tex = Content.Load<Texture2D>("platform01");
                 if (platArray[i] == null)
                 {
                     int smallChance = rnd.Next(1, 4);
 
                     if (smallChance == 1)
                     {
-                        tex = base.Content.Load<Texture2D>("platform01");
+                        tex = Content.Load<Texture2D>("platform01");
                     }
                     else if (smallChance == 2)
                     {
-                        tex = base.Content.Load<Texture2D>("platform02");
+                        tex = Content.Load<Texture2D>("platform02");
                     }
                     else if (smallChance == 3)
                     {
-                        tex = base.Content.Load<Texture2D>("platform03");
+                        tex = Content.Load<Texture2D>("platform03");
                     }
 
                     GameObject plat = new GameObject("plat" + i, tex, new Vector2(screenW / 20, screenH / 6 / 5), new Vector2(0, 0));
@@ -751,22 +749,22 @@ namespace mduel
 
             for (int i = 0; i < bottomPlatArray.Length; i++)
             {
-                Texture2D tex = base.Content.Load<Texture2D>("platform01");
+                Texture2D tex = Content.Load<Texture2D>("platform01");
                 if (bottomPlatArray[i] == null)
                 {
                     int smallChance = rnd.Next(1, 4);
 
                     if (smallChance == 1)
                     {
-                        tex = base.Content.Load<Texture2D>("platform01");
+                        tex = Content.Load<Texture2D>("platform01");
                     }
                     else if (smallChance == 2)
                     {
-                        tex = base.Content.Load<Texture2D>("platform02");
+                        tex = Content.Load<Texture2D>("platform02");
                     }
                     else if (smallChance == 3)
                     {
-                        tex = base.Content.Load<Texture2D>("platform03");
+                        tex = Content.Load<Texture2D>("platform03");
                     }
 
                     GameObject bottomPlat = new GameObject("bottomPlat" + i, tex, new Vector2(screenW / 20, screenH / 6 / 5), new Vector2(0, 0));

@@ -165,12 +165,12 @@ namespace mduel
         new public void handleSpriteMovement(GameTime gt)
         {
 
-            sourceRec = new Rectangle(currentFrame * spriteWidth, bubbleNum *46, spriteWidth, spriteHeight);
+            sourceRec = new Rectangle(currentFrame * spriteWidth, bubbleNum * spriteHeight, spriteWidth, spriteHeight);
             origin = new Vector2(sourceRect.Width / 2, sourceRect.Height / 2);
             animate(gt);
         }
 
-        new void animate(GameTime gt)
+        void animate(GameTime gt)
         {
             if(isStatic == false)
             {
@@ -185,9 +185,6 @@ namespace mduel
                     timer = 0;
 
                 }
-            } else
-            {
-                currentFrame = currentFrame;
             }
         }
 

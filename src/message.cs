@@ -61,8 +61,7 @@ namespace mduel {
             float titY = topLeft.Y - fontSize.Y / 2 - 10;
             spriteBatch.Draw(tex2D, new Rectangle((int)titX, (int)titY, (int)fontSize.X + 20, (int)fontSize.Y + 20), col);
 
-            SpriteEffects sprit = new SpriteEffects();
-            spriteBatch.DrawString(font, Title, new Vector2(titX + 10, titY + 10), Color.Black, 0, new Vector2(0, 0), 1.25f, sprit, 0);
+            spriteBatch.DrawString(font, Title, new Vector2(titX + 10, titY + 10), Color.Black, 0, new Vector2(0, 0), 1.25f, SpriteEffects.None, 0);
 
             wrapText(font);
             spriteBatch.DrawString(font, text, new Vector2(topLeft.X + 20, topLeft.Y + 40), col);

@@ -117,9 +117,7 @@ namespace mduel
 
 		public void setRotation (float angle)
 		{
-			float c = -1.571f;
-
-			rotAngle = angle + c;
+			rotAngle = angle - 1.571f;
 		}
 
 		public void setModel(int model)
@@ -366,7 +364,7 @@ namespace mduel
 						} else if (state != "gunFire")
 							firing = false;
 						
-						origin = new Vector2 ((float)(sourceRect.Width / 2), (float)(sourceRect.Height / 2));
+						origin = new Vector2 (sourceRect.Width / 2, sourceRect.Height / 2);
 						prevState = currState;
 					}
 				}
@@ -378,7 +376,7 @@ namespace mduel
 				currentFrame = 0;
 				sourceRec = new Rectangle (currentFrame * spriteWidth, spriteHeight * (modelNum - 1), spriteWidth, spriteHeight);
 
-				origin = new Vector2 ((float)(sourceRect.Width / 2), (float)(sourceRect.Height / 2));
+				origin = new Vector2 (sourceRect.Width / 2, sourceRect.Height / 2);
 				facing = "right";
 				lastState = "right";
 			}
@@ -387,7 +385,7 @@ namespace mduel
 		public void handleSpriteMovementMP()
 		{
 			sourceRec = new Rectangle (currentFrame * spriteWidth, spriteHeight * (modelNum - 1), spriteWidth, spriteHeight);
-			origin = new Vector2 ((float)(sourceRect.Width / 2), (float)(sourceRect.Height / 2));
+			origin = new Vector2 (sourceRect.Width / 2, sourceRect.Height / 2);
 		}
 
 		private void animRight(GameTime gt)

@@ -21,7 +21,7 @@ namespace mduel {
 
         public void update(int countIn, int iIn) {
             double ix = iIn + (countIn / 3);
-            double val = (double)Math.Sin((double)(ix / 5));
+            double val = Math.Sin(ix / 5);
 
             Vel.Y += (float)val / 4;
             float displace = tHeight - Pos.Y;

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace MduelTests
 {
-    // The rules the jobs rest on, each group through a running game.
+    // The rules the game's features rest on, each group through a running game.
     public class RuleTests
     {
         static void StartLocalMatch(GameRun run)

@@ -11,8 +11,8 @@ using Xunit;
 
 namespace MduelTests
 {
-    // One short test a job, through the game as Program.Main starts it.
-    public class JobTests
+    // One short test for each thing the game does, through the game as Program.Main starts it.
+    public class FeatureTests
     {
         static string[] Titles(menu m) => m.menuItems.Where(item => item != null).Select(item => item.title).ToArray();
 

@@ -366,6 +366,10 @@ namespace Microsoft.Xna.Framework.Net
                 {
                     return;
                 }
+                catch (InvalidOperationException)
+                {
+                    return;
+                }
                 new Thread(() => Serve(client)) { IsBackground = true }.Start();
             }
         }

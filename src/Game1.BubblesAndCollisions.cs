@@ -426,7 +426,7 @@ namespace mduel
                         if (recheck && player1.state != "onRope")
                             player1.state = "falling";
                     }
-                    if (player2.Vel.Y > 0 && !player2.kam && !player2.dying || recheck)
+                    if (player2.Vel.Y > 0 && !player2.kam && !player2.dying)
                     {
                         if (player2.playerCol.Intersects(platColArray[i].colBox))
                         {
@@ -447,8 +447,8 @@ namespace mduel
                     if(recheck && player2.state != "onRope")
                     {
                         player2.state = "falling";
-                        recheck = false;
                     }
+                    recheck = false;
                 }
             }
             #endregion
@@ -478,7 +478,7 @@ namespace mduel
                                 }
                             }
                         }
-                        if (player2.Vel.Y > 0 && !player2.kam && !player2.dying || recheck)
+                        if (player2.Vel.Y > 0 && !player2.kam && !player2.dying)
                         {
                             if (player2.playerCol.Intersects(bottomPlatColArray[i].colBox))
                             {

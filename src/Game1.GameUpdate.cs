@@ -445,7 +445,7 @@ namespace mduel
                     {
                         p1tnt.Vel += gravity;
                     }
-                    int platPos = 0, plat = 0;
+                    int platPos = 0, plat = -1;
                     for (int i = 0; i < platColArray.Length; i++)
                     {
                         if (platColArray[i] != null)
@@ -484,7 +484,7 @@ namespace mduel
                             platKill(platPos, false, false);
                             recheck = true;
                         }
-                        else
+                        else if (plat == 1)
                         {
                             platKill(platPos, true, false);
                             recheck = true;
@@ -504,7 +504,7 @@ namespace mduel
                     {
                         p2tnt.Vel += gravity;
                     }
-                    int platPos = 0, plat = 0;
+                    int platPos = 0, plat = -1;
                     for (int i = 0; i < platColArray.Length; i++)
                     {
                         if (platColArray[i] != null)
@@ -544,7 +544,7 @@ namespace mduel
                             platKill(platPos, false, false);
                             recheck = true;
                         }
-                        else
+                        else if (plat == 1)
                         {
                             platKill(platPos, true, false);
                             recheck = true;

@@ -344,7 +344,7 @@ namespace mduel
 										state = "gunFire";
 									} else if (facing == "left") {					
 										currentFrame = 44;
-										animGunRight (gt);
+										animGunLeft (gt);
 										state = "gunFire";
 									}
 								} else {

@@ -388,7 +388,7 @@ namespace mduel
                                 }
                             }
                         }
-                        else if (player2.state == "duck" || player2.state != "duckRoll")
+                        else if (player2.state == "duck" || player2.state == "duckRoll")
                         {
                             if (bull01.colBox.Intersects(player2.colBoxCrouch) == true)
                             {

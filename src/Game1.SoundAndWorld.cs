@@ -374,27 +374,27 @@ namespace mduel
                 platColArray[i].Pos.Y = platArray[i].Pos.Y - 4;
             }
 
-            for (int i = 0; i < (rnd.Next(3, 6)); i++)
+            for (int i = 0, holes = rnd.Next(3, 6); i < holes; i++)
             {
-                int hole = rnd.Next(16, 35);
+                int hole = rnd.Next(16, 34);
                 platArray.SetValue(null, (hole));
                 platColArray.SetValue(null, (hole));
 
-            }//end for 16 - 35
+            }//end for 16 - 33
 
-            for (int i = 0; i < (rnd.Next(3, 6)); i++)
+            for (int i = 0, holes = rnd.Next(3, 6); i < holes; i++)
             {
-                int hole =  rnd.Next(35, 53);
+                int hole =  rnd.Next(34, 52);
                 platArray.SetValue(null, (hole));
                 platColArray.SetValue(null, (hole));
 
-            }//end for 35 - 52
+            }//end for 34 - 51
 
 
 
-            for (int i = 0; i < (rnd.Next(3, 6)); i++)
+            for (int i = 0, holes = rnd.Next(3, 6); i < holes; i++)
             {
-                int hole = rnd.Next(53, 70);
+                int hole = rnd.Next(52, 70);
                 platArray.SetValue(null, (hole));
                 platColArray.SetValue(null, (hole));
             }//end for 52 - 69

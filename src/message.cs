@@ -29,6 +29,7 @@ namespace mduel {
         }
         public void messageText(string textIn, string afunc) {
             text = textIn;
+            wraped = false;
         }
         private void wrapText(SpriteFont font) {
             if (!wraped) {

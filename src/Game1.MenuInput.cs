@@ -169,6 +169,7 @@ namespace mduel
                                                 }
                                             }
                                         }
+                                        i = allMessageArray.Length;
                                     }
                                     else if (i == 2)//Disconnect
                                     {

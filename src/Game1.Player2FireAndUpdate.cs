@@ -565,7 +565,7 @@ namespace mduel
                         {
                             p1parachute.active = false;
                         }
-                        else if (swapEffect.power == "invisible")
+                        if (swapEffect.power == "invisible")
                         {
                             player1.visible = true;
                             p1sparkle.active = false;

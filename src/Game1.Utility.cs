@@ -718,7 +718,7 @@ namespace mduel
                         {
                             p2parachute.active = false;
                         }
-                        else if (swapEffect.power == "invisible")
+                        if (swapEffect.power == "invisible")
                         {
                             player2.visible = true;
                             p2sparkle.active = false;

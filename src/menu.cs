@@ -199,7 +199,7 @@ namespace mduel {
                     }
                 } else {
                     if (bText != null) {
-                        spriteBatch.DrawString(font, xText, new Vector2(topLeft.X + 44 + font.MeasureString(bText).X, bottomRight.Y - fontSize.Y - 5), col);
+                        spriteBatch.DrawString(font, xText, new Vector2(topLeft.X + 22 + font.MeasureString(bText).X, bottomRight.Y - fontSize.Y - 5), col);
                     } else {
                         spriteBatch.DrawString(font, xText, new Vector2(topLeft.X + 10, bottomRight.Y - fontSize.Y - 5), col);
                     }

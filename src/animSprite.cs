@@ -33,9 +33,9 @@ namespace mduel
             {
                 if (Scalef != 0)
                 {
-                    return new Rectangle((int)(Pos.X - (spriteWidth/4)), (int)(Pos.Y - (spriteHeight/4)), (int)Scalef * (spriteWidth / 2), (int)Scalef * (spriteHeight / 2));
+                    return new Rectangle((int)(Pos.X - (spriteWidth/4)), (int)(Pos.Y - (spriteHeight/4)), (int)(Scalef * (spriteWidth / 2)), (int)(Scalef * (spriteHeight / 2)));
                 }
-                return new Rectangle((int)(Pos.X - (spriteWidth / 4)), (int)(Pos.Y - (spriteHeight / 4)), (int)Scale.X * (spriteWidth / 2), (int)Scale.Y * (spriteHeight / 2));
+                return new Rectangle((int)(Pos.X - (spriteWidth / 4)), (int)(Pos.Y - (spriteHeight / 4)), (int)(Scale.X * (spriteWidth / 2)), (int)(Scale.Y * (spriteHeight / 2)));
             }
             set
             {

@@ -39,7 +39,7 @@ namespace mduel
             }
             set
             {
-                colBox = value;
+                Pos = new Vector2(value.X + (spriteWidth / 4), value.Y + (spriteHeight / 4));
             }
         }
 

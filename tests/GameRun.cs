@@ -183,6 +183,8 @@ namespace MduelTests
 
         public T Get<T>(string field) => (T)Field(field).GetValue(Game);
 
+        public void Set(string field, object value) => Field(field).SetValue(Game, value);
+
         public object Call(string method, params object[] args)
         {
             return typeof(Game1).GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(Game, args);

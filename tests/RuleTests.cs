@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -114,8 +115,14 @@ namespace MduelTests
                 run.Frames(2);
                 SpriteFont font = run.Get<SpriteFont>("font");
                 message confirm = run.Message(0);
-                string text = (string)typeof(message).GetField("text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(confirm);
+                FieldInfo textField = typeof(message).GetField("text", BindingFlags.Instance | BindingFlags.NonPublic);
+                string text = (string)textField.GetValue(confirm);
                 Assert.Equal("Are you sure you want to exit the game and return to your game library?", text.Replace("\n", "").Trim());
+                AssertLinesFit(text, font, confirm.bottomRight.X - confirm.topLeft.X - 40);
+                // New text for a message already shown is wrapped too.
+                confirm.messageText(string.Join(" ", Enumerable.Repeat("Marshmallow", 20)), null);
+                run.Frames(2);
+                text = (string)textField.GetValue(confirm);
                 AssertLinesFit(text, font, confirm.bottomRight.X - confirm.topLeft.X - 40);
 
                 timedScreen screen = new timedScreen(string.Join(" ", Enumerable.Repeat("Marshmallow", 20)), 800, 480, font);
@@ -245,6 +252,120 @@ namespace MduelTests
                 Assert.Equal(1, run.Get<int>("plyr1Score"));
                 run.Until(() => run.Get<bool>("timedMenu"), "the score screen");
                 Assert.Equal(Environment.UserName + ":1  Guest 2:0", run.Get<timedScreen[]>("allTimedScreens")[1].text);
+            });
+        }
+
+        // When a platform goes, the game rechecks who stands where: a player climbing a rope through a platform stays on it,
+        // and the other player lands again.
+        [Fact]
+        public void APlatformLossLeavesClimbersOnTheirRopes()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLocalMatch();
+                run.Until(() => run.Get<bool>("gameOn"), "the match");
+                NoBubbles(run);
+                player p1 = run.Get<player>("player1");
+                player p2 = run.Get<player>("player2");
+                run.Until(() => p1.state == "standing" && p2.state == "standing", "both players land");
+
+                GameObject rope = run.Get<GameObject[]>("ropeArray")[1];
+                p2.Pos = new Vector2(rope.Pos.X, 350);
+                run.Until(() => p2.state == "rope", "player 2 at the rope");
+                run.Pad2.Press(Buttons.DPadUp);
+                // The rope runs through a top-row platform, whose edge is at y 76.
+                run.Until(() => p2.Pos.Y < 64, "player 2 climbs to the top row");
+                run.Set("recheck", true);
+                run.Frames(1);
+                Assert.Equal("onRope", p2.state);
+                run.Frames(2);
+                run.Pad2.Release(Buttons.DPadUp);
+                Assert.False(run.Get<bool>("recheck"));
+                Assert.Equal("standing", p1.state);
+            });
+        }
+
+        // Draws from the top of each range; the hole count of a row is 3 and 5 in turn.
+        class TopDraws : Random
+        {
+            int holeCounts;
+            readonly Dictionary<int, int> draws = new Dictionary<int, int>();
+
+            public override int Next(int minValue, int maxValue)
+            {
+                if (minValue == 3 && maxValue == 6)
+                {
+                    return holeCounts++ % 2 == 0 ? 3 : 5;
+                }
+                draws[minValue] = draws.GetValueOrDefault(minValue) + 1;
+                return maxValue - 1 - (draws[minValue] - 1) % (maxValue - minValue);
+            }
+        }
+
+        [Fact]
+        public void EachMiddleRowGetsItsOwnDrawOfHoles()
+        {
+            GameRun.Play(run =>
+            {
+                StartLocalMatch(run);
+                run.Set("rnd", new TopDraws());
+                run.Call("resetContent");
+                run.Call("populateWorld");
+                GameObject[] plats = run.Get<GameObject[]>("platArray");
+                int[] holes = Enumerable.Range(0, plats.Length).Where(i => plats[i] == null).ToArray();
+                Assert.Equal(new[] { 31, 32, 33, 47, 48, 49, 50, 51, 67, 68, 69 }, holes);
+            });
+        }
+
+        [Fact]
+        public void TheLaserAndTntStrikeByTheirRules()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLocalMatch();
+                run.Until(() => run.Get<bool>("gameOn"), "the match");
+                NoBubbles(run);
+                player p1 = run.Get<player>("player1");
+                player p2 = run.Get<player>("player2");
+                run.Until(() => p1.state == "standing" && p2.state == "standing", "both players land");
+
+                // TNT whose fuse ends in the air, by the screen's left edge, destroys no platform.
+                GameObject[] plats = run.Get<GameObject[]>("platArray");
+                singleAnim tnt = run.Get<singleAnim>("p1tnt");
+                tnt.Pos = new Vector2(15, 100);
+                tnt.Vel = Vector2.Zero;
+                tnt.active = true;
+                for (int i = 0; i < 100 && tnt.active; i++)
+                {
+                    Thread.Sleep(50);
+                    run.Frames(1);
+                }
+                Assert.True(tnt.Pos.Y < 300, "the fuse ended in the air");
+                Assert.NotNull(plats[0]);
+
+                // Facing left, the laser fires on its own frames, not at once after a long frame.
+                run.Pad1.Press(Buttons.DPadLeft);
+                run.Frames(2);
+                run.Pad1.Release(Buttons.DPadLeft);
+                run.Until(() => p1.state == "standing", "player 1 stops");
+                p1.power = "gun";
+                p1.bullets = 3;
+                run.Pad1.Press(Buttons.X);
+                Thread.Sleep(200);
+                run.Frames(1);
+                run.Pad1.Release(Buttons.X);
+                Assert.Equal("gunFire", p1.state);
+                Assert.False(p1.firing);
+                run.Until(() => p1.bullets == 2, "the shot");
+
+                // A player rolling just above the shot is hit on the crouch box.
+                run.Until(() => p1.state == "standing", "player 1 stands");
+                p1.facing = "right";
+                p1.firing = true;
+                p2.Pos = new Vector2(p1.Pos.X + 200, p1.Pos.Y - 15);
+                p2.state = "duckRoll";
+                run.Call("player1Fire");
+                Assert.Equal(1, run.Get<int>("plyr1Score"));
             });
         }
 

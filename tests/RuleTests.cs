@@ -15,9 +15,9 @@ namespace MduelTests
     // The rules the game's features rest on, each group through a running game.
     public class RuleTests
     {
-        static void StartLocalMatch(GameRun run)
+        static void StartLocalMatch(GameRun run, bool secondPad = false)
         {
-            run.StartLocalMatch(secondPad: false);
+            run.StartLocalMatch(secondPad);
             run.Until(() => run.Get<bool>("gameOn"), "the match");
             NoBubbles(run);
         }
@@ -262,9 +262,7 @@ namespace MduelTests
         {
             GameRun.Play(run =>
             {
-                run.StartLocalMatch();
-                run.Until(() => run.Get<bool>("gameOn"), "the match");
-                NoBubbles(run);
+                StartLocalMatch(run, secondPad: true);
                 player p1 = run.Get<player>("player1");
                 player p2 = run.Get<player>("player2");
                 run.Until(() => p1.state == "standing" && p2.state == "standing", "both players land");
@@ -322,9 +320,7 @@ namespace MduelTests
         {
             GameRun.Play(run =>
             {
-                run.StartLocalMatch();
-                run.Until(() => run.Get<bool>("gameOn"), "the match");
-                NoBubbles(run);
+                StartLocalMatch(run, secondPad: true);
                 player p1 = run.Get<player>("player1");
                 player p2 = run.Get<player>("player2");
                 run.Until(() => p1.state == "standing" && p2.state == "standing", "both players land");
